@@ -1,0 +1,25 @@
+namespace AnimationOrTween
+{
+    public enum Direction
+    {
+        /// <summary>
+        /// Zero is Toggle, DoNotDisable and DoNothing, the values unset fields take.
+        /// </summary>
+        Reverse = -1,
+        Toggle = 0,
+        Forward = 1,
+    }
+
+    public enum DisableCondition
+    {
+        DisableAfterReverse = -1,
+        DoNotDisable = 0,
+        DisableAfterForward = 1,
+    }
+
+    public enum EnableCondition
+    {
+        DoNothing = 0,
+        EnableThenPlay = 1,
+    }
+}
