@@ -136,7 +136,7 @@ public class DeathHandler : MonoBehaviour {
 		yield return new WaitForSeconds(deathMenuWaitTime);
 		
 		if(Global.playerCarID != Global.BSOD_CAR) {
-			menuSystem.changeState(StateID.DeathMenu);
+			menuSystem.changeState(StateID.DeathMenu,false);
 		}
 		
 	}
@@ -226,7 +226,7 @@ public class DeathHandler : MonoBehaviour {
 	/// </summary>
 	public void BSODDeathScreenTap() {
 		glitchBSODDeathScreen.SetActive(false);
-		menuSystem.changeState(StateID.DeathMenu);
+		menuSystem.changeState(StateID.DeathMenu,false);
 		
 		if(AudioListener.pause == true) {
 			AudioListener.pause = false;
