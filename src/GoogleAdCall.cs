@@ -6,6 +6,11 @@ public class GoogleAdCall : MonoBehaviour {
 
 	private BannerView bannerView;
     public InterstitialAd interstitial;
+
+	void Start()
+	{
+		RequestInterstitial();
+	}
 	
 	private string error;
 

@@ -47,7 +47,7 @@ public static class FB
 
 	public static void Init(InitDelegate onInit, HideUnityDelegate onHide, string authResponse)
 	{
-		Console.WriteLine("[Facebook] Init authResponse=" + (authResponse == null ? "null" : authResponse));
+		UnityEngine.Engine.Print("[Facebook] Init authResponse=" + (authResponse == null ? "null" : authResponse));
 		if (onInit != null)
 		{
 			onInit();
@@ -59,13 +59,13 @@ public static class FB
 		FBResult result;
 		if (cancelLogin)
 		{
-			Console.WriteLine("[Facebook] Login scope=" + scope + ": cancelled");
+			UnityEngine.Engine.Print("[Facebook] Login scope=" + scope + ": cancelled");
 			result = new FBResult(null, "cancelled");
 		}
 		else
 		{
 			isLoggedIn = true;
-			Console.WriteLine("[Facebook] Login scope=" + scope + ": logged in");
+			UnityEngine.Engine.Print("[Facebook] Login scope=" + scope + ": logged in");
 			result = new FBResult("logged in with scope " + scope, null);
 		}
 		if (callback != null)
@@ -77,12 +77,12 @@ public static class FB
 	public static void Logout()
 	{
 		isLoggedIn = false;
-		Console.WriteLine("[Facebook] Logout");
+		UnityEngine.Engine.Print("[Facebook] Logout");
 	}
 
 	public static void Feed(string toId, string link, string linkName, string linkCaption, string linkDescription, string picture)
 	{
-		Console.WriteLine("[Facebook] Feed toId=" + toId + " link=" + link + " linkName=" + linkName + " linkCaption=" + linkCaption + " linkDescription=" + linkDescription + " picture=" + picture);
+		UnityEngine.Engine.Print("[Facebook] Feed toId=" + toId + " link=" + link + " linkName=" + linkName + " linkCaption=" + linkCaption + " linkDescription=" + linkDescription + " picture=" + picture);
 	}
 
 	/// <summary>
@@ -93,14 +93,14 @@ public static class FB
 		FBResult result;
 		if (form == null)
 		{
-			Console.WriteLine("[Facebook] API " + method + " " + query + ": no form");
+			UnityEngine.Engine.Print("[Facebook] API " + method + " " + query + ": no form");
 			result = new FBResult(null, "no form to post to " + query);
 		}
 		else
 		{
 			byte[] data = form.data;
 			int length = data == null ? 0 : data.Length;
-			Console.WriteLine("[Facebook] API " + method + " " + query + ": " + length + " form bytes");
+			UnityEngine.Engine.Print("[Facebook] API " + method + " " + query + ": " + length + " form bytes");
 			result = new FBResult(method + " " + query + ": " + length + " form bytes", null);
 		}
 		if (callback != null)

@@ -29,17 +29,17 @@ public static class FlurryAndroid
 
 	public static void onStartSession(string apiKey, bool sessionOption1, bool sessionOption2)
 	{
-		Console.WriteLine("[Flurry] onStartSession apiKey=" + apiKey + " " + sessionOption1 + " " + sessionOption2);
+		UnityEngine.Engine.Print("[Flurry] onStartSession apiKey=" + apiKey + " " + sessionOption1 + " " + sessionOption2);
 	}
 
 	public static void setLogEnabled(bool enable)
 	{
-		Console.WriteLine("[Flurry] setLogEnabled " + enable);
+		UnityEngine.Engine.Print("[Flurry] setLogEnabled " + enable);
 	}
 
 	public static void setUserID(string userId)
 	{
-		Console.WriteLine("[Flurry] setUserID " + userId);
+		UnityEngine.Engine.Print("[Flurry] setUserID " + userId);
 	}
 
 	public static void logEvent(string eventName)
@@ -86,6 +86,6 @@ public static class FlurryAndroid
 			}
 		}
 		loggedEvents.Add(logged);
-		Console.WriteLine("[Flurry] " + call + (timed && !ended ? " (timed) " : " ") + logged);
+		UnityEngine.Engine.Print("[Flurry] " + call + (timed && !ended ? " (timed) " : " ") + logged);
 	}
 }

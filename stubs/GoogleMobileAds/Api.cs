@@ -140,7 +140,7 @@ namespace GoogleMobileAds.Api
 		{
 			if (!client.IsLoaded())
 			{
-				Console.WriteLine("[AdMob] interstitial Show: not loaded");
+				UnityEngine.Engine.Print("[AdMob] interstitial Show: not loaded");
 				return;
 			}
 			client.ShowInterstitial();

@@ -12,19 +12,19 @@ namespace GoogleMobileAds.Common
 		public void CreateInterstitialAd(string adUnitId)
 		{
 			this.adUnitId = adUnitId;
-			Console.WriteLine("[AdMob] create interstitial " + adUnitId);
+			UnityEngine.Engine.Print("[AdMob] create interstitial " + adUnitId);
 		}
 
 		public void CreateBannerView(string adUnitId, AdSize adSize, AdPosition position)
 		{
 			this.adUnitId = adUnitId;
-			Console.WriteLine("[AdMob] create banner " + adUnitId + " " + adSize + " at " + position);
+			UnityEngine.Engine.Print("[AdMob] create banner " + adUnitId + " " + adSize + " at " + position);
 		}
 
 		public void LoadAd(AdRequest request)
 		{
 			loaded = true;
-			Console.WriteLine("[AdMob] load " + adUnitId + " " + request);
+			UnityEngine.Engine.Print("[AdMob] load " + adUnitId + " " + request);
 		}
 
 		public bool IsLoaded()
@@ -34,30 +34,30 @@ namespace GoogleMobileAds.Common
 
 		public void ShowInterstitial()
 		{
-			Console.WriteLine("[AdMob] show interstitial " + adUnitId);
+			UnityEngine.Engine.Print("[AdMob] show interstitial " + adUnitId);
 			loaded = false;
 		}
 
 		public void DestroyInterstitial()
 		{
-			Console.WriteLine("[AdMob] destroy interstitial " + adUnitId);
+			UnityEngine.Engine.Print("[AdMob] destroy interstitial " + adUnitId);
 			loaded = false;
 		}
 
 		public void ShowBannerView()
 		{
-			Console.WriteLine("[AdMob] show banner " + adUnitId);
+			UnityEngine.Engine.Print("[AdMob] show banner " + adUnitId);
 		}
 
 		public void HideBannerView()
 		{
-			Console.WriteLine("[AdMob] hide banner " + adUnitId);
+			UnityEngine.Engine.Print("[AdMob] hide banner " + adUnitId);
 		}
 
 		public void DestroyBannerView()
 		{
 			loaded = false;
-			Console.WriteLine("[AdMob] destroy banner " + adUnitId);
+			UnityEngine.Engine.Print("[AdMob] destroy banner " + adUnitId);
 		}
 	}
 }

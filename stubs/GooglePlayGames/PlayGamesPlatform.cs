@@ -81,7 +81,7 @@ namespace GooglePlayGames
 					boardScores[user.id] = score;
 				}
 			}
-			Console.WriteLine("[Play Games] ReportScore " + score + " to " + board + (success ? "" : ": not signed in"));
+			UnityEngine.Engine.Print("[Play Games] ReportScore " + score + " to " + board + (success ? "" : ": not signed in"));
 			if (callback != null)
 			{
 				callback(success);
@@ -102,7 +102,7 @@ namespace GooglePlayGames
 					achievements[achievementID] = progress;
 				}
 			}
-			Console.WriteLine("[Play Games] ReportProgress " + achievementID + " " + progress + (success ? "" : ": not signed in"));
+			UnityEngine.Engine.Print("[Play Games] ReportProgress " + achievementID + " " + progress + (success ? "" : ": not signed in"));
 			if (callback != null)
 			{
 				callback(success);
@@ -130,7 +130,7 @@ namespace GooglePlayGames
 		{
 			if (scores.Count == 0)
 			{
-				Console.WriteLine("[Play Games] leaderboards: no scores");
+				UnityEngine.Engine.Print("[Play Games] leaderboards: no scores");
 			}
 			foreach (string board in scores.Keys)
 			{
@@ -143,12 +143,12 @@ namespace GooglePlayGames
 			Dictionary<string, long> boardScores;
 			if (!scores.TryGetValue(leaderboardID, out boardScores) || boardScores.Count == 0)
 			{
-				Console.WriteLine("[Play Games] leaderboard " + leaderboardID + ": no scores");
+				UnityEngine.Engine.Print("[Play Games] leaderboard " + leaderboardID + ": no scores");
 				return;
 			}
 			foreach (KeyValuePair<string, long> entry in boardScores)
 			{
-				Console.WriteLine("[Play Games] leaderboard " + leaderboardID + ": " + entry.Key + " " + entry.Value);
+				UnityEngine.Engine.Print("[Play Games] leaderboard " + leaderboardID + ": " + entry.Key + " " + entry.Value);
 			}
 		}
 
@@ -156,11 +156,11 @@ namespace GooglePlayGames
 		{
 			if (achievements.Count == 0)
 			{
-				Console.WriteLine("[Play Games] achievements: none");
+				UnityEngine.Engine.Print("[Play Games] achievements: none");
 			}
 			foreach (KeyValuePair<string, double> entry in achievements)
 			{
-				Console.WriteLine("[Play Games] achievement " + entry.Key + ": " + entry.Value + "%");
+				UnityEngine.Engine.Print("[Play Games] achievement " + entry.Key + ": " + entry.Value + "%");
 			}
 		}
 
@@ -195,7 +195,7 @@ namespace GooglePlayGames
 			public void Authenticate(Action<bool> callback)
 			{
 				status = failSignIn ? SignInStatus.Failed : SignInStatus.Success;
-				Console.WriteLine("[Play Games] Authenticate: " + status + (authenticated ? " as " + userName : ""));
+				UnityEngine.Engine.Print("[Play Games] Authenticate: " + status + (authenticated ? " as " + userName : ""));
 				if (callback != null)
 				{
 					callback(authenticated);

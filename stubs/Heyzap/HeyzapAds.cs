@@ -9,7 +9,7 @@ namespace com.heyzap.sdk.ads
 
 		public static void start(string publisherId, int flags)
 		{
-			Console.WriteLine("[Heyzap] start publisherId=" + publisherId + " flags=" + flags);
+			UnityEngine.Engine.Print("[Heyzap] start publisherId=" + publisherId + " flags=" + flags);
 		}
 	}
 
@@ -34,7 +34,7 @@ namespace com.heyzap.sdk.ads
 
 		public static void fetch()
 		{
-			Console.WriteLine("[Heyzap] fetch incentivized");
+			UnityEngine.Engine.Print("[Heyzap] fetch incentivized");
 			available = true;
 		}
 
@@ -55,12 +55,12 @@ namespace com.heyzap.sdk.ads
 		{
 			if (!available)
 			{
-				Console.WriteLine("[Heyzap] show incentivized tag=" + tag + ": none available");
+				UnityEngine.Engine.Print("[Heyzap] show incentivized tag=" + tag + ": none available");
 				Report("failed", tag);
 				return;
 			}
 			available = false;
-			Console.WriteLine("[Heyzap] show incentivized tag=" + tag);
+			UnityEngine.Engine.Print("[Heyzap] show incentivized tag=" + tag);
 			Report("show", tag);
 			Report("incentivized_result_complete", tag);
 			Report("hide", tag);
@@ -68,7 +68,7 @@ namespace com.heyzap.sdk.ads
 
 		private static void Report(string adState, string adTag)
 		{
-			Console.WriteLine("[Heyzap] incentivized " + adState);
+			UnityEngine.Engine.Print("[Heyzap] incentivized " + adState);
 			if (displayListener != null)
 			{
 				displayListener(adState, adTag);
@@ -86,7 +86,7 @@ namespace com.heyzap.sdk.ads
 
 		public static void fetch()
 		{
-			Console.WriteLine("[Heyzap] fetch interstitial");
+			UnityEngine.Engine.Print("[Heyzap] fetch interstitial");
 			available = true;
 		}
 
@@ -102,12 +102,12 @@ namespace com.heyzap.sdk.ads
 		{
 			if (!available)
 			{
-				Console.WriteLine("[Heyzap] show interstitial: none available, failed");
+				UnityEngine.Engine.Print("[Heyzap] show interstitial: none available, failed");
 				return;
 			}
 			available = false;
-			Console.WriteLine("[Heyzap] show interstitial: show");
-			Console.WriteLine("[Heyzap] show interstitial: hide");
+			UnityEngine.Engine.Print("[Heyzap] show interstitial: show");
+			UnityEngine.Engine.Print("[Heyzap] show interstitial: hide");
 		}
 	}
 }

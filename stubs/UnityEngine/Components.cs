@@ -49,6 +49,12 @@ namespace UnityEngine
 		static readonly HashSet<long> overlapping = new HashSet<long>();
 		static readonly Dictionary<long, KeyValuePair<Collider, Collider>> pairs = new Dictionary<long, KeyValuePair<Collider, Collider>>();
 
+		internal static void Reset()
+		{
+			overlapping.Clear();
+			pairs.Clear();
+		}
+
 		static bool Live(Collider c) { return c.enabled && !c.isDestroyed && !c.gameObject.IsPrefab && c.gameObject.activeInHierarchy; }
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance)

@@ -52,8 +52,23 @@ namespace UnityEngine
 		public static GameObject Prefab(GameObject go)
 		{
 			go.isPrefab = true;
-			go.dontDestroyOnLoad = true;
 			return go;
+		}
+
+		/// <summary>Forgets every object and pending call, as a new run of the program starts with none.</summary>
+		public static void Reset()
+		{
+			foreach (GameObject go in objects) MarkDestroyed(go);
+			objects.Clear();
+			behaviours.Clear();
+			colliders.Clear();
+			pendingStart.Clear();
+			coroutines.Clear();
+			invokes.Clear();
+			destroys.Clear();
+			Physics.Reset();
+			Input.Reset();
+			GUI.labels.Clear();
 		}
 
 		#region Lifecycle
@@ -568,7 +583,7 @@ namespace UnityEngine
 		{
 			List<GameObject> roots = new List<GameObject>();
 			foreach (GameObject go in objects.ToArray())
-				if (!go.isDestroyed && go.transform.parentField == null && !go.dontDestroyOnLoad && !go.isPrefab) roots.Add(go);
+				if (!go.isDestroyed && go.transform.parentField == null && !go.dontDestroyOnLoad) roots.Add(go);
 			List<MonoBehaviour> dying = new List<MonoBehaviour>();
 			foreach (GameObject go in roots) if (go.activeInHierarchy) CollectBehaviours(go, dying);
 			foreach (MonoBehaviour mb in dying) Deactivate(mb);

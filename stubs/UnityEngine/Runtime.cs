@@ -74,6 +74,13 @@ namespace UnityEngine
 			}
 		}
 		internal static void EndFrame() { }
+		internal static void Reset()
+		{
+			down.Clear();
+			keyFrames.Clear();
+			touchFrames.Clear();
+			touch = null;
+		}
 
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKey(KeyCode key) { return down.Contains(key); }

@@ -125,7 +125,7 @@ namespace UnityEngine
 
 			public void Authenticate(Action<bool> callback)
 			{
-				Console.WriteLine("[Social] Authenticate: no social platform");
+				UnityEngine.Engine.Print("[Social] Authenticate: no social platform");
 				if (callback != null)
 				{
 					callback(false);
@@ -158,12 +158,12 @@ namespace UnityEngine
 
 			public void ShowLeaderboardUI()
 			{
-				Console.WriteLine("[Social] ShowLeaderboardUI: no social platform");
+				UnityEngine.Engine.Print("[Social] ShowLeaderboardUI: no social platform");
 			}
 
 			public void ShowAchievementsUI()
 			{
-				Console.WriteLine("[Social] ShowAchievementsUI: no social platform");
+				UnityEngine.Engine.Print("[Social] ShowAchievementsUI: no social platform");
 			}
 		}
 	}

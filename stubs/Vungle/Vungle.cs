@@ -21,7 +21,7 @@ public static class Vungle
 	public static void playAd(bool incentivized, string user)
 	{
 		double watched = viewedFraction >= 1 ? videoLength : videoLength * viewedFraction;
-		Console.WriteLine("[Vungle] playAd incentivized=" + incentivized + " user=" + user + ": watched " + watched + " of " + videoLength + "s");
+		UnityEngine.Engine.Print("[Vungle] playAd incentivized=" + incentivized + " user=" + user + ": watched " + watched + " of " + videoLength + "s");
 		if (onAdStartedEvent != null)
 		{
 			onAdStartedEvent();
@@ -38,7 +38,7 @@ public static class Vungle
 
 	internal static void CachedAdAvailable()
 	{
-		Console.WriteLine("[Vungle] cached ad available");
+		UnityEngine.Engine.Print("[Vungle] cached ad available");
 		if (onCachedAdAvailableEvent != null)
 		{
 			onCachedAdAvailableEvent();
@@ -50,7 +50,7 @@ public static class VungleAndroid
 {
 	public static void init(string appId)
 	{
-		Console.WriteLine("[Vungle] init appId=" + appId);
+		UnityEngine.Engine.Print("[Vungle] init appId=" + appId);
 		Vungle.CachedAdAvailable();
 	}
 }
