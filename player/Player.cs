@@ -218,7 +218,14 @@ public class Player
 		}
 		foreach (string text in GUI.labels) b.AppendLine("gui: " + text);
 		GameObject player = Find("Player", true);
-		if (player != null) b.AppendLine("player: " + player.transform.position);
+		if (player != null)
+		{
+			b.AppendLine("player: " + player.transform.position);
+			List<string> near = new List<string>();
+			foreach (GameObject ai in GameObject.FindGameObjectsWithTag("AI"))
+				if (Math.Abs(ai.transform.position.z - player.transform.position.z) < 2.5f) near.Add(ai.name.Replace("(Clone)", "") + " " + ai.transform.position);
+			if (near.Count > 0) b.AppendLine("traffic: " + string.Join(", ", near));
+		}
 		b.Append("moves: " + Global.currentMoves + "  best: " + Global.totalMove + "  chips: " + Global.totalChips);
 		return b.ToString();
 	}
