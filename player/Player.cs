@@ -235,7 +235,7 @@ public class Player
 /// A new run of the program starts with every static as its initializer left it; this keeps that
 /// first state and puts it back when another run starts in the same process (the tests).
 /// </summary>
-static class StaticState
+public static class StaticState
 {
 	static List<KeyValuePair<FieldInfo, object>> saved;
 

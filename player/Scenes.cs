@@ -232,7 +232,7 @@ public static class Scenes
 	static GameObject Pod(string name, Transform parent, bool floating)
 	{
 		GameObject pod = SceneKit.Obj(name, parent, !floating, floating ? "FloatingObject" : "StaticWaterObject");
-		SceneKit.Box(pod, new Vector3(0.9f, 0.1f, 0.9f), Vector3.zero, true);
+		SceneKit.Box(pod, new Vector3(1, 0.1f, 1), Vector3.zero, true);
 		if (floating)
 		{
 			AIScript ai = pod.AddComponent<AIScript>();
