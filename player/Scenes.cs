@@ -78,6 +78,7 @@ public static class Scenes
 
 		// The menu states, all on the menu system's object; Share comes first as the placeholder
 		// state whose OnExit runs on the first change.
+		SceneKit.Obj("FreeGiftNotification", null).AddComponent<FreeGiftNotification>();
 		GameObject menu = SceneKit.Obj("MenuSystem", null);
 		kit.Name("menuSystem", menu);
 		MenuSystem menuSystem = menu.AddComponent<MenuSystem>();
@@ -86,10 +87,11 @@ public static class Scenes
 			menu.AddComponent<Share>(), menu.AddComponent<MainMenuState>(), menu.AddComponent<GamePlayState>(),
 			menu.AddComponent<DeathMenuState>(), menu.AddComponent<SettingState>(), menu.AddComponent<CarSelectState>(),
 			menu.AddComponent<IntentShareState>(), menu.AddComponent<fbShareState>() };
+		// The main menu's script starts switched off; entering the main menu switches it on.
+		menu.GetComponent<MainMenuState>().enabled = false;
 		menu.AddComponent<GoogleAdCall>();
 		SceneKit.Obj("HeyzapManager", null).AddComponent<HeyzapManager>();
 		SceneKit.Obj("CaptureScreenShot", null).AddComponent<CaptureScreenShot>();
-		SceneKit.Obj("FreeGiftNotification", null).AddComponent<FreeGiftNotification>();
 		SceneKit.Obj("Achievement", null, true, "Achievement").AddComponent<AchievementScript>();
 		SceneKit.Obj("GoogleServiceManager", null, true, "GoogleServiceManager").AddComponent<GooglePlayGameServiceManager>();
 		GameObject deathHandler = SceneKit.Obj("DeathHandler", null, false);

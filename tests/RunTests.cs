@@ -133,3 +133,102 @@ public class RunTests
 		}
 	}
 }
+
+public class DeathMenuTests
+{
+	static GameSession Menu()
+	{
+		return GameSession.WithPrefs(() => { PlayerPrefsX.SetBool("isTutorial", true); PlayerPrefsX.SetBool("isFirstTime", false); }).ToMenu();
+	}
+
+	static void DieOnTheRoad(GameSession g, int steps)
+	{
+		g.Do("click playButton", "wait 1");
+		for (int i = 0; i < steps; i++) g.Do("tap", "wait 0.3");
+		for (int i = 0; i < 40 && Global.isGameStart; i++) g.Do("wait 0.5");
+		g.Do("wait 1.5");
+		Assert.Contains("state: DeathMenu", g.Look());
+	}
+
+	[Fact]
+	public void TheBestIsKeptReportedAndShownWithThisRunsPopUp()
+	{
+		using (GameSession g = Menu())
+		{
+			g.Do("click LeaderboardButton", "wait 3");
+			DieOnTheRoad(g, 2);
+			string look = g.Look();
+			Assert.Contains("label BestScore: BEST 2", look);
+			Assert.Contains("label hops: 2", look);
+			Assert.Contains("gachaMachinePopUp/TryMeButton", look);
+			long reported = 0;
+			Social.LoadScores("YOUR_TOP_SCORE_LEADERBOARD_ID", scores => reported = scores.Max(s => s.value));
+			Assert.Equal(2, reported);
+
+			g.Relaunch().ToMenu();
+			Assert.Equal(2, Global.totalMove);
+			DieOnTheRoad(g, 2);
+			Assert.Contains("label BestScore: BEST 2", g.Look());
+			Assert.DoesNotContain("gachaMachinePopUp", g.Look());
+
+			g.Do("click deathMenuReplayButton", "wait 1");
+			Assert.Contains("state: GamePlay", g.Look());
+			Assert.Contains("player: (0.0, 0.2, -1.0)", g.Look());
+		}
+	}
+
+	[Fact]
+	public void PauseCountsDownBeforeResumingAndFivePausesUnlockTheAchievement()
+	{
+		using (GameSession g = Menu())
+		{
+			g.Do("click playButton", "wait 1", "click pauseButton");
+			Assert.Contains("(paused)", g.Look());
+			Assert.Contains("pauseMenu/ResumeButton", g.Look());
+			g.Do("click ResumeButton", "frames 2");
+			Assert.Contains("label pauseText: 3", g.Look());
+			g.Do("wait 1");
+			Assert.Contains("label pauseText: 2", g.Look());
+			g.Do("wait 3");
+			Assert.DoesNotContain("paused", g.Look());
+			g.Do("key Escape");
+			Assert.Contains("(paused)", g.Look());
+			Assert.DoesNotContain("exitMenu", g.Look());
+			g.Do("key Escape", "wait 4.1");
+			Assert.DoesNotContain("paused", g.Look());
+			Assert.False(AchievementScript.achievementCompleteArray[26]);
+			g.Do("click pauseButton", "click ResumeButton", "wait 4.1");
+			Assert.True(AchievementScript.achievementCompleteArray[26]);
+			Assert.Contains("Mad Hero", g.Look());
+
+			g.Do("click pauseButton", "click pauseMenuHomeButton", "wait 1");
+			Assert.Contains("state: MainMenu", g.Look());
+		}
+	}
+
+	[Fact]
+	public void TheTutorialShowsItsHintsAndCompletesOnce()
+	{
+		using (GameSession g = new GameSession().ToMenu())
+		{
+			g.Do("click onboardPlayButton", "wait 1");
+			Assert.Contains("fingerSwipeObj/TapDownHint", g.Look());
+			g.Do("tap", "wait 0.3");
+			Assert.Contains("fingerSwipeObj/SwipeRightHint", g.Look());
+			g.Do("swipe right", "wait 0.3", "tap", "wait 0.3");
+			Assert.Contains("fingerSwipeObj/SwipeLeftHint", g.Look());
+			g.Do("tap", "wait 0.3");
+			Assert.Contains("fingerSwipeObj/SwipeBackHint", g.Look());
+			Assert.False(Global.isTutorial);
+			for (int i = 0; i < 4; i++) g.Do("tap", "wait 0.3");
+			Assert.True(Global.isTutorial);
+			Assert.True(AchievementScript.achievementCompleteArray[28]);
+			Assert.Contains("label captionText: On my way!", g.Look());
+			Assert.Contains(Global.flurryEventList, e => e.StartsWith("Gameplay - Tutorial - Complete"));
+
+			g.Relaunch().ToMenu().Do("click playButton", "wait 1");
+			Assert.Contains("player: (0.0, 0.2, -1.0)", g.Look());
+			Assert.DoesNotContain("fingerSwipeObj", g.Look());
+		}
+	}
+}
