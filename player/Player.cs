@@ -195,6 +195,19 @@ public class Player
 		return "";
 	}
 
+	// The active panels, popups and buttons, as parent/child; long rows of cars and chips are left out.
+	static void Shown(Transform parent, string path, List<string> shown)
+	{
+		UICenterOnChild pages = parent.GetComponent<UICenterOnChild>();
+		foreach (Transform t in parent)
+		{
+			if (!t.gameObject.activeSelf || t.GetComponent<UILabel>() != null || t.name.EndsWith("_tag")) continue;
+			if (pages != null && pages.centeredObject != null && pages.centeredObject != t.gameObject) continue;
+			shown.Add(path + t.name);
+			if (t.childCount < 20) Shown(t, path + t.name + "/", shown);
+		}
+	}
+
 	public string Look()
 	{
 		StringBuilder b = new StringBuilder();
@@ -203,16 +216,15 @@ public class Player
 		if (root != null)
 		{
 			List<string> shown = new List<string>();
-			foreach (Transform t in root.transform)
-			{
-				if (!t.gameObject.activeSelf || t.GetComponent<UILabel>() != null) continue;
-				shown.Add(t.name);
-				foreach (Transform c in t) if (c.gameObject.activeSelf && c.GetComponent<UILabel>() == null && c.childCount < 8) shown.Add(t.name + "/" + c.name);
-			}
+			Shown(root.transform, "", shown);
 			b.AppendLine("shown: " + string.Join(", ", shown));
 		}
+		GameObject grid = Find("Grid", true);
+		if (grid != null && grid.GetComponent<UICenterOnChild>().centeredObject != null)
+			b.AppendLine("page: " + grid.GetComponent<UICenterOnChild>().centeredObject.name + " (index " + grid.GetComponent<UICenterOnChild>().index + ")");
 		foreach (GameObject go in Engine.AllSceneObjects())
 		{
+			if (go.name.StartsWith("hud_") && go.activeInHierarchy) b.AppendLine("car shown: " + go.name.Substring(4) + " " + Global.carName[int.Parse(go.name.Substring(4))] + (Global.unlockedCars[int.Parse(go.name.Substring(4))] ? " (unlocked)" : " (locked)"));
 			UILabel label = go.GetComponent<UILabel>();
 			if (label != null && label.enabled && go.activeInHierarchy && label.text != "") b.AppendLine("label " + go.name + ": " + label.text.Replace("\n", " / "));
 		}
@@ -220,7 +232,8 @@ public class Player
 		GameObject player = Find("Player", true);
 		if (player != null)
 		{
-			b.AppendLine("player: " + player.transform.position);
+			GridLoader track = player.GetComponent<PlayerScript>().gridLoader;
+			b.AppendLine("player: " + player.transform.position + "  car: " + Global.playerCarID + " " + Global.carName[Global.playerCarID] + "  city: " + track.cityID + "  weather: " + track.weather.weatherID);
 			List<string> near = new List<string>();
 			foreach (GameObject ai in GameObject.FindGameObjectsWithTag("AI"))
 				if (Math.Abs(ai.transform.position.z - player.transform.position.z) < 2.5f) near.Add(ai.name.Replace("(Clone)", "") + " " + ai.transform.position);

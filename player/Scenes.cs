@@ -496,7 +496,7 @@ public static class Scenes
 		shrink.onFinished.Add(SceneKit.On(gacha, "gift"));
 		kit.UI("SlotMachineComponents", gachaPage);
 		kit.UI("leverPullText", gachaPage, false);
-		kit.Label("label", kit.UI("freeTryGachaNotification", gachaPage, false));
+		kit.Label("freeTryLabel", kit.UI("freeTryGachaNotification", gachaPage, false));
 		kit.Get("gachaGift").transform.SetParent(gachaPage.transform, false);
 		kit.Get("gachaPlayButton").AddComponent<BoxCollider>();
 		foreach (string name in new[] { "gachaPlayButton", "gachaTryAgainButton", "intentShareButton", "ChipNotification", "printerScoreBoard" })
@@ -621,7 +621,7 @@ public static class Scenes
 		kit.Button("BackButton", SceneKit.On(menu.GetComponent<MenuSystem>(), "onBackClicked"));
 		LabelPanel labels = kit.Get("labelPanel").GetComponent<LabelPanel>();
 		kit.Button("carPlayButton", SceneKit.On(labels, "selectCar"));
-		kit.Button("buyButton", SceneKit.On(labels, "buyCar"));
+		kit.Button("buyButton", SceneKit.On(menu.GetComponent<CarSelectState>(), "buyCar"));
 		Gacha gacha = kit.Get("GachaPage").GetComponent<Gacha>();
 		kit.Button("gachaTryAgainButton", SceneKit.On(gacha, "OnClickTryAgainButton"));
 		kit.Button("gachaPlayButton", SceneKit.On(gacha, "SetCarId"));

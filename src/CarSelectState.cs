@@ -242,6 +242,20 @@ public class CarSelectState : MenuState {
 		}
 	}
 	public void buyCar(){
-
+		int carId = Global.purchaseCarId;
+		if (Global.flurryEventList != null) {
+			Global.flurryEventList.Add (EventName.Direct_Buy_Car_Start + "," + ProductDetail_1.BUY_CAR + "," + ProductDetail_2.EMPTY + "," + ProductDetail_3.EMPTY + "," + ProductDetail_4.EMPTY + "," + ProductDetail_5.USD + "," + CurrencyDelta.EMPTY + "," + CurrencyBalance.EMPTY);
+		}
+		Billing.Store.Purchase (Global.carName [carId], (bool paid) => {
+			if (!paid)
+				return;
+			Global.unlockedCars [carId] = true;
+			Global.saveCars ();
+			setCarStatus ();
+			gachaScript.achievement.CheckForCarUnlocked ();
+			if (Global.flurryEventList != null) {
+				Global.flurryEventList.Add (EventName.Direct_Buy_Car_Complete + "," + ProductDetail_1.BUY_CAR + "," + ProductDetail_2.EMPTY + "," + ProductDetail_3.EMPTY + "," + ProductDetail_4.EMPTY + "," + ProductDetail_5.USD + "," + CurrencyDelta.EMPTY + "," + CurrencyBalance.EMPTY);
+			}
+		});
 	}
 }
