@@ -142,7 +142,7 @@ public static class Scenes
 			"claimButton", "freeGiftPanel", "freeChipsLabel", "freeGiftPanel", "giftLabel", "freeGiftPanel",
 			"chips", "ScoreBoard", "hops", "ScoreBoard", "captionText", "achievementPopup", "descriptionText", "achievementPopup", "achievementText", "achievementPopup",
 			"RatingCloseButton", "gameRatingsPopUp", "SendMailButton", "lessRatingPopUp", "NoThanksButton", "lessRatingPopUp",
-			"BackButton", "carSelectionMenu", "carPlayButton", "labelPanel", "buyButton", "labelPanel", "dotIndicator", "labelPanel",
+			"carPlayButton", "labelPanel", "buyButton", "labelPanel", "dotIndicator", "labelPanel",
 			"currencyLabel", "labelPanel", "unlockedCarsLabel", "labelPanel", "vungleWatchButton", "vunglePopUp", "vungleOkButton", "vunglePopUp" };
 		for (int i = 0; i < inside.Length; i += 2) kit.parents[inside[i]] = inside[i + 1];
 	}
@@ -503,7 +503,6 @@ public static class Scenes
 			kit.Get(name).transform.SetParent(gachaPage.transform, false);
 		kit.Get("backButton").transform.SetParent(menu.transform, false);
 		kit.Get("backButton").SetActive(true);
-		kit.Name("BackButton", kit.Get("backButton"));
 
 		// The printer: a slider of times, the start button, the countdown and the chip stack.
 		PrinterScript printer = printerPage.AddComponent<PrinterScript>();
@@ -618,7 +617,7 @@ public static class Scenes
 		kit.Button("fbLogInButton", SceneKit.On(settings, "checkFBLogin"));
 		kit.Button("fbLogOutButton", SceneKit.On(settings, "FbLogOut"));
 		kit.Button("SettingsOkButton", SceneKit.On(settings, "OnClickOkButton"));
-		kit.Button("BackButton", SceneKit.On(menu.GetComponent<MenuSystem>(), "onBackClicked"));
+		kit.Button("backButton", SceneKit.On(menu.GetComponent<MenuSystem>(), "onBackClicked"));
 		LabelPanel labels = kit.Get("labelPanel").GetComponent<LabelPanel>();
 		kit.Button("carPlayButton", SceneKit.On(labels, "selectCar"));
 		kit.Button("buyButton", SceneKit.On(menu.GetComponent<CarSelectState>(), "buyCar"));
