@@ -239,7 +239,7 @@ public class Player
 				if (Math.Abs(ai.transform.position.z - player.transform.position.z) < 2.5f) near.Add(ai.name.Replace("(Clone)", "") + " " + ai.transform.position);
 			if (near.Count > 0) b.AppendLine("traffic: " + string.Join(", ", near));
 		}
-		b.Append("moves: " + Global.currentMoves + "  best: " + Global.totalMove + "  chips: " + Global.totalChips);
+		b.Append("moves: " + Global.currentMoves + "  best: " + Global.totalMove + "  chips: " + Global.totalChips + "  sound: " + (Global.isSoundOn ? "on" : "off") + "  music: " + (Global.isMusicOn ? "on" : "off"));
 		return b.ToString();
 	}
 }

@@ -171,26 +171,37 @@ public class SceneKit
 }
 
 /// <summary>
-/// Stands for the animation clips the scene plays: once its object has been shown for the given
-/// seconds, the clip's event calls the named method on the object's scripts.
+/// Stands for the animation clips the scene plays: while its object is shown, each clip event calls
+/// its method on the object's scripts once its time (seconds since shown) has come.
 /// </summary>
 public class AnimationEvents : MonoBehaviour
 {
-	public float delay = 1f;
-	public string method = "";
+	public float[] times = new float[0];
+	public string[] methods = new string[0];
 	float shownAt;
-	bool fired;
+	int next;
+
+	public static AnimationEvents On(GameObject go, params object[] timeThenMethod)
+	{
+		AnimationEvents clip = go.AddComponent<AnimationEvents>();
+		clip.times = new float[timeThenMethod.Length / 2];
+		clip.methods = new string[timeThenMethod.Length / 2];
+		for (int i = 0; i < clip.times.Length; i++)
+		{
+			clip.times[i] = Convert.ToSingle(timeThenMethod[2 * i]);
+			clip.methods[i] = (string)timeThenMethod[2 * i + 1];
+		}
+		return clip;
+	}
 
 	void OnEnable()
 	{
 		shownAt = Time.time;
-		fired = false;
+		next = 0;
 	}
 
 	void Update()
 	{
-		if (fired || Time.time - shownAt < delay) return;
-		fired = true;
-		SendMessage(method);
+		while (next < times.Length && Time.time - shownAt >= times[next]) SendMessage(methods[next++]);
 	}
 }

@@ -22,9 +22,7 @@ public static class Scenes
 			GameObject splash = SceneKit.Obj("Splash", null);
 			splash.AddComponent<SplashScript>().loadingPanel = SceneKit.Obj("loadingPanel", null, false);
 			// The splash animation's last frame calls loadNextScene.
-			AnimationEvents clip = splash.AddComponent<AnimationEvents>();
-			clip.delay = 2f;
-			clip.method = "loadNextScene";
+			AnimationEvents.On(splash, 2f, "loadNextScene");
 			break;
 		case "menu":
 			Menu();
@@ -394,9 +392,7 @@ public static class Scenes
 
 		GameObject popup = kit.Get("achievementPopup");
 		popup.AddComponent<NotificationAnimator>().notificationPopup = popup;
-		AnimationEvents shown = popup.AddComponent<AnimationEvents>();
-		shown.delay = 2.5f;
-		shown.method = "OnFinishCustomeNotificationAnimation";
+		AnimationEvents.On(popup, 2.5f, "OnFinishCustomeNotificationAnimation");
 
 		GameObject settings = kit.Get("settingMenu");
 		foreach (string name in new[] { "soundSwitch", "musicSwitch" })
@@ -539,12 +535,12 @@ public static class Scenes
 		polaroid.AddComponent<Animator>();
 		polaroid.AddComponent<TweenPosition>().enabled = false;
 		polaroid.AddComponent<TweenScale>().enabled = false;
+		polaroid.GetComponent<TweenPosition>().duration = polaroid.GetComponent<TweenScale>().duration = 0.3f;
 		disablePolaroidScreenshot card = polaroid.AddComponent<disablePolaroidScreenshot>();
 		card.screenshotTexture = kit.Get<UITexture>("screenshotTexture");
 		kit.Get("screenshotTexture").transform.SetParent(polaroid.transform, false);
-		AnimationEvents flash = polaroid.AddComponent<AnimationEvents>();
-		flash.delay = 0.5f;
-		flash.method = "playPhotoSound";
+		// The card's clip flashes, then flies to the corner, which gives the buttons back.
+		AnimationEvents.On(polaroid, 0.5f, "playPhotoSound", 1.5f, "moveToFacebook");
 		kit.Get("screenshotConfirmation").AddComponent<TweenAlpha>().enabled = false;
 		SceneKit.Children(kit.Get("IapPitchPopUpGrid"), "pitchCar", 24, false);
 

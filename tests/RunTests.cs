@@ -169,7 +169,7 @@ public class DeathMenuTests
 			Assert.Equal(2, Global.totalMove);
 			DieOnTheRoad(g, 2);
 			Assert.Contains("label BestScore: BEST 2", g.Look());
-			Assert.DoesNotContain("gachaMachinePopUp", g.Look());
+			Assert.Contains("printerPopUp/printerPopUpFreeChipsButton", g.Look());
 
 			g.Do("click deathMenuReplayButton", "wait 1");
 			Assert.Contains("state: GamePlay", g.Look());

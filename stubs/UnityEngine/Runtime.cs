@@ -73,7 +73,12 @@ namespace UnityEngine
 				mousePosition = touch.Value.position;
 			}
 		}
-		internal static void EndFrame() { }
+		// Keys and touches last for their frame only.
+		internal static void EndFrame()
+		{
+			down.Clear();
+			touch = null;
+		}
 		internal static void Reset()
 		{
 			down.Clear();
