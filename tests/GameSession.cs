@@ -37,6 +37,19 @@ public sealed class GameSession : IDisposable
 		return new GameSession(seed, false, dir);
 	}
 
+	/// <summary>A device that has launched before and finished the tutorial, at its main menu.</summary>
+	public static GameSession Returning(Action more = null, bool offline = false)
+	{
+		GameSession g = WithPrefs(() =>
+		{
+			PlayerPrefsX.SetBool("isTutorial", true);
+			PlayerPrefsX.SetBool("isFirstTime", false);
+			if (more != null) more();
+		});
+		if (offline) g.Do("net off");
+		return g.ToMenu();
+	}
+
 	/// <summary>Runs the commands and returns what they printed, the last command's last.</summary>
 	public string Do(params string[] commands)
 	{
@@ -51,6 +64,16 @@ public sealed class GameSession : IDisposable
 	}
 
 	public string Look() { return player.Look(); }
+
+	/// <summary>A run that hops onto the first road and waits there for its car, up to the death menu.</summary>
+	public void DieOnTheRoad(int steps = 2)
+	{
+		Do("click playButton", "wait 1");
+		for (int i = 0; i < steps; i++) Do("tap", "wait 0.3");
+		for (int i = 0; i < 60 && !Look().Contains("state: DeathMenu"); i++) Do("wait 0.5");
+		Do("wait 1.3");
+		Assert.Contains("state: DeathMenu", Look());
+	}
 
 	/// <summary>Through both splash scenes to the main menu, with the track built behind it.</summary>
 	public GameSession ToMenu()

@@ -6,10 +6,10 @@ using Xunit;
 public class RunTests
 {
 	// A device that has finished the tutorial, starting on the plain track at z -1.
-	static GameSession Trained(int seed = 1)
+	static GameSession Trained()
 	{
-		GameSession g = GameSession.WithPrefs(() => { PlayerPrefsX.SetBool("isTutorial", true); PlayerPrefsX.SetBool("isFirstTime", false); }, seed);
-		g.ToMenu().Do("click playButton", "wait 1");
+		GameSession g = GameSession.Returning();
+		g.Do("click playButton", "wait 1");
 		return g;
 	}
 
@@ -136,27 +136,13 @@ public class RunTests
 
 public class DeathMenuTests
 {
-	static GameSession Menu()
-	{
-		return GameSession.WithPrefs(() => { PlayerPrefsX.SetBool("isTutorial", true); PlayerPrefsX.SetBool("isFirstTime", false); }).ToMenu();
-	}
-
-	static void DieOnTheRoad(GameSession g, int steps)
-	{
-		g.Do("click playButton", "wait 1");
-		for (int i = 0; i < steps; i++) g.Do("tap", "wait 0.3");
-		for (int i = 0; i < 40 && Global.isGameStart; i++) g.Do("wait 0.5");
-		g.Do("wait 1.5");
-		Assert.Contains("state: DeathMenu", g.Look());
-	}
-
 	[Fact]
 	public void TheBestIsKeptReportedAndShownWithThisRunsPopUp()
 	{
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
 			g.Do("click LeaderboardButton", "wait 3");
-			DieOnTheRoad(g, 2);
+			g.DieOnTheRoad();
 			string look = g.Look();
 			Assert.Contains("label BestScore: BEST 2", look);
 			Assert.Contains("label hops: 2", look);
@@ -167,7 +153,7 @@ public class DeathMenuTests
 
 			g.Relaunch().ToMenu();
 			Assert.Equal(2, Global.totalMove);
-			DieOnTheRoad(g, 2);
+			g.DieOnTheRoad();
 			Assert.Contains("label BestScore: BEST 2", g.Look());
 			Assert.Contains("printerPopUp/printerPopUpFreeChipsButton", g.Look());
 
@@ -180,7 +166,7 @@ public class DeathMenuTests
 	[Fact]
 	public void PauseCountsDownBeforeResumingAndFivePausesUnlockTheAchievement()
 	{
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
 			g.Do("click playButton", "wait 1", "click pauseButton");
 			Assert.Contains("(paused)", g.Look());

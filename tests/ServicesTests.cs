@@ -7,33 +7,12 @@ using Xunit;
 /// <summary>Settings, share, leaderboard and achievements, rating, ads, analytics and the small jobs.</summary>
 public class ServicesTests
 {
-	static GameSession Menu(Action more = null, bool offline = false)
-	{
-		GameSession g = GameSession.WithPrefs(() =>
-		{
-			PlayerPrefsX.SetBool("isTutorial", true);
-			PlayerPrefsX.SetBool("isFirstTime", false);
-			if (more != null) more();
-		});
-		if (offline) g.Do("net off");
-		return g.ToMenu();
-	}
-
-	// Two hops onto the first road, then the car there ends the run.
-	static void Die(GameSession g)
-	{
-		g.Do("click playButton", "wait 1", "tap", "wait 0.3", "tap", "wait 0.3");
-		for (int i = 0; i < 60 && !g.Look().Contains("state: DeathMenu"); i++) g.Do("wait 0.5");
-		g.Do("wait 1.3");
-		Assert.Contains("state: DeathMenu", g.Look());
-	}
-
 	static bool Logged(string text) { return Engine.log.Any(l => l.Contains(text)); }
 
 	[Fact]
 	public void TheSoundAndMusicSwitchesAreKeptAndSetTheVolumes()
 	{
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
 			g.Do("click settingsButton", "click soundSwitch", "wait 0.5");
 			AudioSource[] sources = SceneKit.Find<AudioManager>().individualAudioSources;
@@ -55,7 +34,7 @@ public class ServicesTests
 	[Fact]
 	public void FacebookLogInAndOutSwapTheButtonsAndOfflineShowsThePopUp()
 	{
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
 			g.Do("click settingsButton", "click fbLogInButton");
 			Assert.Contains("settingMenu/fbLogOutButton", g.Look());
@@ -77,7 +56,7 @@ public class ServicesTests
 	[Fact]
 	public void TheMainMenuSharesTheTopScoreAndTheDeathMenuThisRunWithItsPicture()
 	{
-		using (GameSession g = Menu(() => PlayerPrefs.SetInt("totalMove", 12)))
+		using (GameSession g = GameSession.Returning(() => PlayerPrefs.SetInt("totalMove", 12)))
 		{
 			g.Do("click ShareButton");
 			Assert.True(Logged("putExtra(EXTRA_TEXT, My top score in Bring Me Home is 12."));
@@ -85,7 +64,7 @@ public class ServicesTests
 			g.Do("key Escape");
 			Assert.Contains("state: MainMenu", g.Look());
 
-			Die(g);
+			g.DieOnTheRoad();
 			g.Do("click DeathShareButton", "wait 0.1");
 			Assert.Contains("polaroidScreenShot", g.Look());
 			Assert.Same(Global.screenImage, GameSession.Find<UITexture>("screenshotTexture").mainTexture);
@@ -104,12 +83,12 @@ public class ServicesTests
 	[Fact]
 	public void FacebookPostsTheFeedFromTheMenuAndThePhotoFromTheDeathMenu()
 	{
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
 			g.Do("click FbShareButton");
 			Assert.True(Logged("[Facebook] Feed"));
 			Assert.Contains(Global.flurryEventList, e => e.StartsWith(EventName.FB_Share_Shared_Main_Screen));
-			Die(g);
+			g.DieOnTheRoad();
 			g.Do("click FbShareButton", "click YayButton");
 			Assert.True(Logged("[Facebook] API POST me/photos"));
 			Assert.Contains("label screenshotConfirmationLabel: Successfully shared on Facebook", g.Look());
@@ -121,7 +100,7 @@ public class ServicesTests
 	[Fact]
 	public void ANewCarFromTheGachaSharesItsPicture()
 	{
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
 			g.Do("click CarSelectButton", "wait 0.2", "drag Grid 720 0", "drag lever 0 -100", "wait 6", "click intentShareButton");
 			Assert.True(File.Exists(Path.Combine(g.dir, "CarScreen.png")));
@@ -132,7 +111,7 @@ public class ServicesTests
 	[Fact]
 	public void TheLeaderboardSignsInShowsTheBestAndAchievementsAreReported()
 	{
-		using (GameSession g = Menu(() => { PlayerPrefs.SetInt("totalMove", 7); PlayerPrefsX.SetBool("isGachaFirstTime", false); }))
+		using (GameSession g = GameSession.Returning(() => { PlayerPrefs.SetInt("totalMove", 7); PlayerPrefsX.SetBool("isGachaFirstTime", false); }))
 		{
 			g.Do("click LeaderboardButton", "wait 3");
 			Assert.True(Social.localUser.authenticated);
@@ -144,7 +123,7 @@ public class ServicesTests
 			Assert.True(Logged("ReportProgress YOUR_ACHIEVEMENT_ID_9 100"));
 			Assert.DoesNotContain("achievementPopup", g.Look());
 		}
-		using (GameSession g = Menu(offline: true))
+		using (GameSession g = GameSession.Returning(offline: true))
 		{
 			g.Do("click LeaderboardButton");
 			Assert.Contains("noInternetConnectionPopUp", g.Look());
@@ -155,7 +134,7 @@ public class ServicesTests
 	[Fact]
 	public void AchievementPopUpsShowOneAfterTheOtherAndOnlyOnce()
 	{
-		using (GameSession g = Menu(() => PlayerPrefsX.SetBool("isGachaFirstTime", false)))
+		using (GameSession g = GameSession.Returning(() => PlayerPrefsX.SetBool("isGachaFirstTime", false)))
 		{
 			g.Do("click CarSelectButton", "wait 0.2", "drag Grid 720 0", "key C", "drag lever 0 -100");
 			Assert.Contains("label captionText: Start up", g.Look());
@@ -173,14 +152,14 @@ public class ServicesTests
 	[Fact]
 	public void TheRatingPopUpWaitsForAnotherCarAndEndsOnceDone()
 	{
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
-			Die(g);
+			g.DieOnTheRoad();
 			Assert.DoesNotContain("gameRatingsPopUp", g.Look());
 		}
-		using (GameSession g = Menu(() => PlayerPrefs.SetInt("playerCarID", 5)))
+		using (GameSession g = GameSession.Returning(() => PlayerPrefs.SetInt("playerCarID", 5)))
 		{
-			Die(g);
+			g.DieOnTheRoad();
 			Assert.Contains("gameRatingsPopUp", g.Look());
 			g.Do("click 4", "wait 0.6");
 			Assert.True(Logged("OpenURL https://play.google.com/store/apps/details?id=com.nordenex.bmh.test"));
@@ -195,9 +174,9 @@ public class ServicesTests
 	[Fact]
 	public void LowStarsOpenFeedbackMailAndClosingRestartsTheWait()
 	{
-		using (GameSession g = Menu(() => PlayerPrefs.SetInt("playerCarID", 5)))
+		using (GameSession g = GameSession.Returning(() => PlayerPrefs.SetInt("playerCarID", 5)))
 		{
-			Die(g);
+			g.DieOnTheRoad();
 			g.Do("click RatingCloseButton");
 			Assert.Equal(0, Global.numberOfGamesPlayed);
 			Assert.Equal(1, Global.numberOfGameLaunch);
@@ -217,16 +196,16 @@ public class ServicesTests
 	[Fact]
 	public void RunsThatReachTheAdStepFetchAndTheDeathMenuOffersTheVideo()
 	{
-		using (GameSession g = Menu(() => { PlayerPrefs.SetInt("popUpSequence", 3); }))
+		using (GameSession g = GameSession.Returning(() => { PlayerPrefs.SetInt("popUpSequence", 3); }))
 		{
 			g.Do("click playButton", "wait 0.1");
 			Assert.True(Logged("[Heyzap] fetch incentivized"));
 			Assert.True(Logged("[Heyzap] fetch interstitial"));
 		}
-		using (GameSession g = Menu(() => { PlayerPrefs.SetInt("popUpSequence", 2); PlayerPrefs.SetInt("numberOfGameplaySessions", 7); }))
+		using (GameSession g = GameSession.Returning(() => { PlayerPrefs.SetInt("popUpSequence", 2); PlayerPrefs.SetInt("numberOfGameplaySessions", 7); }))
 		{
 			HZIncentivizedAd.fetch();
-			Die(g);
+			g.DieOnTheRoad();
 			Assert.Contains("playVideoPopUp/watchVideoButton", g.Look());
 			g.Do("click watchVideoButton", "wait 0.1");
 			Assert.Contains("playVideoPopUp/okButton", g.Look());
@@ -239,16 +218,16 @@ public class ServicesTests
 	[Fact]
 	public void WithNoVideoTheDeathMenuShowsAnInterstitialOrThePicture()
 	{
-		using (GameSession g = Menu(() => { PlayerPrefs.SetInt("popUpSequence", 2); PlayerPrefs.SetInt("numberOfGameplaySessions", 7); }))
+		using (GameSession g = GameSession.Returning(() => { PlayerPrefs.SetInt("popUpSequence", 2); PlayerPrefs.SetInt("numberOfGameplaySessions", 7); }))
 		{
 			HZInterstitialAd.fetch();
-			Die(g);
+			g.DieOnTheRoad();
 			Assert.True(Logged("show interstitial: show"));
 			Assert.True(SceneKit.Find<GoogleAdCall>().interstitial.IsLoaded());
 		}
-		using (GameSession g = Menu(() => { PlayerPrefs.SetInt("popUpSequence", 2); PlayerPrefs.SetInt("numberOfGameplaySessions", 7); }))
+		using (GameSession g = GameSession.Returning(() => { PlayerPrefs.SetInt("popUpSequence", 2); PlayerPrefs.SetInt("numberOfGameplaySessions", 7); }))
 		{
-			Die(g);
+			g.DieOnTheRoad();
 			Assert.Contains("polaroidScreenShot", g.Look());
 		}
 	}
@@ -256,7 +235,7 @@ public class ServicesTests
 	[Fact]
 	public void VunglePaysAFullyWatchedVideoAndTheWindowsHooksRaiseTheirEvents()
 	{
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
 			g.Do("call VungleAdCall displayAd");
 			Assert.True(GameSession.Find("vungleOkButton").activeSelf);
@@ -278,7 +257,7 @@ public class ServicesTests
 	[Fact]
 	public void QueuedEventsAreSentOnGameOverPauseAndTheExitPrompt()
 	{
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
 			Assert.Equal(1, Engine.log.Count(l => l.StartsWith("[Flurry] onStartSession")));
 			Assert.Contains(Engine.log, l => l == "[Flurry] setUserID " + FlurryClass.Md5Sum(SystemInfo.deviceUniqueIdentifier));
@@ -287,7 +266,7 @@ public class ServicesTests
 			Assert.Contains(FlurryAndroid.loggedEvents, e => e.name == EventName.Game_Load_Session_Start);
 			Assert.Empty(Global.flurryEventList);
 			g.Do("key Escape");
-			Die(g);
+			g.DieOnTheRoad();
 			Assert.Contains(FlurryAndroid.loggedEvents, e => e.name == EventName.Gameplay_Gameplay_Over && e.parameters.Contains(new System.Collections.Generic.KeyValuePair<string, string>("product_detail_5", "CollisionDeath")));
 			g.Do("click deathMenuReplayButton", "wait 1", "pause on");
 			Assert.Contains(FlurryAndroid.loggedEvents, e => e.name == EventName.Gameplay_Gameplay_Restart);
@@ -298,7 +277,7 @@ public class ServicesTests
 	[Fact]
 	public void EscapeTogglesTheExitPromptAndTheTickQuits()
 	{
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
 			g.Do("key Escape");
 			Assert.Contains("exitMenu/TickButton", g.Look());
@@ -316,7 +295,7 @@ public class ServicesTests
 	[Fact]
 	public void TheSmallJobsFpsPrinterNoticeAndTheKeys()
 	{
-		using (GameSession g = Menu(() => { PlayerPrefsX.SetBool("isTimerStart", true); PlayerPrefs.SetString("printerTimeSet", DateTime.Now.AddHours(1).ToString()); }))
+		using (GameSession g = GameSession.Returning(() => { PlayerPrefsX.SetBool("isTimerStart", true); PlayerPrefs.SetString("printerTimeSet", DateTime.Now.AddHours(1).ToString()); }))
 		{
 			g.Do("wait 1.1");
 			Assert.Contains("gui: 51", g.Look());
@@ -327,7 +306,7 @@ public class ServicesTests
 			Assert.Contains("inGamePlayPrinterNotification", g.Look());
 			Assert.True(Global.isTimerFinish);
 		}
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
 			g.Do("key C");
 			Assert.Equal(0, Global.totalChips);

@@ -7,16 +7,6 @@ using Xunit;
 /// <summary>Car select, buying a car, the gacha, the chip printer and the free gift.</summary>
 public class ShopTests
 {
-	static GameSession Menu(Action more = null)
-	{
-		return GameSession.WithPrefs(() =>
-		{
-			PlayerPrefsX.SetBool("isTutorial", true);
-			PlayerPrefsX.SetBool("isFirstTime", false);
-			if (more != null) more();
-		}).ToMenu();
-	}
-
 	static void Unlock(params int[] cars)
 	{
 		bool[] unlocked = new bool[24];
@@ -28,7 +18,7 @@ public class ShopTests
 	[Fact]
 	public void CarSelectBrowsesThePagesShowsLocksAndPlaysAnUnlockedCar()
 	{
-		using (GameSession g = Menu(() => Unlock(7)))
+		using (GameSession g = GameSession.Returning(() => Unlock(7)))
 		{
 			g.Do("click CarSelectButton", "wait 0.2");
 			string look = g.Look();
@@ -58,7 +48,7 @@ public class ShopTests
 	[Fact]
 	public void BackReturnsToWhereCarSelectWasOpened()
 	{
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
 			g.Do("click CarSelectButton", "wait 0.2", "key Escape");
 			Assert.Contains("state: MainMenu", g.Look());
@@ -72,7 +62,7 @@ public class ShopTests
 	[Fact]
 	public void ABoughtCarIsUnlockedOnlyWhenTheStoreAnswersPaid()
 	{
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
 			g.Do("click CarSelectButton", "wait 0.2", "click 3", "wait 0.1", "click buyButton");
 			Assert.False(Global.unlockedCars[3]);
@@ -91,7 +81,7 @@ public class ShopTests
 	[Fact]
 	public void TheFirstPullIsFreeThenCostsFiftyAndANewCarIsKept()
 	{
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
 			g.Do("click CarSelectButton", "wait 0.2", "drag Grid 720 0", "wait 0.2", "drag lever 0 -100");
 			int prize = Global.playerCarID;
@@ -120,7 +110,7 @@ public class ShopTests
 	[Fact]
 	public void ARepeatPrizeOffersTryAgainWhichRestoresTheCar()
 	{
-		using (GameSession g = Menu(() => { Unlock(Enumerable.Range(0, 24).ToArray()); PlayerPrefsX.SetBool("isGachaFirstTime", false); PlayerPrefs.SetInt("totalChips", 60); }))
+		using (GameSession g = GameSession.Returning(() => { Unlock(Enumerable.Range(0, 24).ToArray()); PlayerPrefsX.SetBool("isGachaFirstTime", false); PlayerPrefs.SetInt("totalChips", 60); }))
 		{
 			g.Do("click CarSelectButton", "wait 0.2", "drag Grid 720 0", "wait 0.2", "drag lever 0 -100", "wait 6");
 			Assert.Contains("GachaPage/gachaTryAgainButton", g.Look());
@@ -134,7 +124,7 @@ public class ShopTests
 	[Fact]
 	public void TheTierOddsFollowTheSpinCount()
 	{
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
 			g.Do("click CarSelectButton", "wait 0.2");
 			Gacha gacha = SceneKit.Find<Gacha>();
@@ -154,7 +144,7 @@ public class ShopTests
 	[Fact]
 	public void ThePrinterSetsItsTimeFromTheSliderAndPaysTheChipsWhenDone()
 	{
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
 			g.Do("click CarSelectButton", "wait 0.2", "drag Grid 1440 0", "wait 0.2", "drag sliderButton 100 0");
 			Assert.Equal(5, Global.savedChips);
@@ -183,20 +173,20 @@ public class ShopTests
 	[Fact]
 	public void TimeAwayGivesTheFreeGiftClaimedByTheButtonOrEscape()
 	{
-		using (GameSession g = Menu(() => Away(20)))
+		using (GameSession g = GameSession.Returning(() => Away(20)))
 		{
 			Assert.Contains("label freeChipsLabel: 5 Chips", g.Look());
 			g.Do("click claimButton", "wait 2");
 			Assert.Equal(5, Global.totalChips);
 			Assert.DoesNotContain("freeGiftPanel", g.Look());
 		}
-		using (GameSession g = Menu(() => { Away(60 * 24 + 5); PlayerPrefs.SetInt("numberOfFreeGifts", 2); }))
+		using (GameSession g = GameSession.Returning(() => { Away(60 * 24 + 5); PlayerPrefs.SetInt("numberOfFreeGifts", 2); }))
 		{
 			Assert.Contains("label freeChipsLabel: 50 Chips", g.Look());
 			g.Do("key Escape");
 			Assert.Equal(50, Global.totalChips);
 		}
-		using (GameSession g = Menu(() => Away(5)))
+		using (GameSession g = GameSession.Returning(() => Away(5)))
 		{
 			Assert.DoesNotContain("freeGiftPanel", g.Look());
 			Assert.False(Global.checkFreeGift);
@@ -206,7 +196,7 @@ public class ShopTests
 	[Fact]
 	public void LeavingTheGameSchedulesTheFiveNotifications()
 	{
-		using (GameSession g = Menu())
+		using (GameSession g = GameSession.Returning())
 		{
 			g.Do("focus off", "focus on");
 			Assert.Equal(5, Engine.log.Count(l => l.Contains("startAlarm(Free chips are ready!") && l.Contains("86400000")));
