@@ -68,7 +68,8 @@ public sealed class GameSession : IDisposable
 	/// <summary>A run that hops onto the first road and waits there for its car, up to the death menu.</summary>
 	public void DieOnTheRoad(int steps = 2)
 	{
-		Do("click playButton", "wait 1");
+		if (!Look().Contains("state: GamePlay")) Do("click playButton");
+		Do("wait 1");
 		for (int i = 0; i < steps; i++) Do("tap", "wait 0.3");
 		for (int i = 0; i < 60 && !Look().Contains("state: DeathMenu"); i++) Do("wait 0.5");
 		Do("wait 1.3");

@@ -156,6 +156,10 @@ public class DeathMenuTests
 			g.DieOnTheRoad();
 			Assert.Contains("label BestScore: BEST 2", g.Look());
 			Assert.Contains("printerPopUp/printerPopUpFreeChipsButton", g.Look());
+			g.Do("click printerPopUpFreeChipsButton", "wait 0.1");
+			Assert.Contains("page: PrinterPage (index -2)", g.Look());
+			g.Do("key Escape");
+			Assert.Contains("state: DeathMenu", g.Look());
 
 			g.Do("click deathMenuReplayButton", "wait 1");
 			Assert.Contains("state: GamePlay", g.Look());

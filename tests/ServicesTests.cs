@@ -165,9 +165,9 @@ public class ServicesTests
 			Assert.True(Logged("OpenURL https://play.google.com/store/apps/details?id=com.nordenex.bmh.test"));
 			Assert.True(Global.ratingDone);
 			g.Do("click deathMenuReplayButton", "wait 1");
-			Assert.Contains("state: GamePlay", g.Look());
 			Global.numberOfGamesPlayed = 5;
-			for (int i = 0; i < 40 && Global.currentMoves == 0; i++) g.Do("tap", "wait 0.3");
+			g.DieOnTheRoad();
+			Assert.DoesNotContain("gameRatingsPopUp", g.Look());
 		}
 	}
 

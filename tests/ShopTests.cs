@@ -153,6 +153,11 @@ public class ShopTests
 			Assert.Contains(Engine.log, l => l.Contains("AlarmReceiver.startAlarm(Tap to claim your chips!"));
 			Assert.Contains("label printerTimeLabel: 00  04  5", g.Look());
 			Assert.StartsWith("error", g.player.Run("click ClaimChipsButton"));
+			// Coming back with half the time gone, the stack shows half the chips.
+			g.Do("key Escape");
+			Global.timer = 150;
+			g.Do("click CarSelectButton", "wait 0.1", "drag Grid 1440 0");
+			Assert.Equal(2, GameSession.Find("chipsParent").transform.childCount);
 
 			Global.printerTimeSet = DateTime.Now.AddSeconds(-1).ToString();
 			g.Do("wait 0.5");
