@@ -18,10 +18,7 @@ public class UILabel : UIWidget
 	public string text = "";
 }
 
-public class UISprite : UIWidget
-{
-	public string spriteName = "";
-}
+public class UISprite : UIWidget { }
 
 public class UI2DSprite : UIWidget { }
 
@@ -30,10 +27,7 @@ public class UITexture : UIWidget
 	public Texture mainTexture;
 }
 
-public class UIPanel : MonoBehaviour
-{
-	public float alpha = 1f;
-}
+public class UIPanel : MonoBehaviour { }
 
 public class UICamera : MonoBehaviour { }
 
@@ -49,7 +43,6 @@ public class UICenterOnChild : MonoBehaviour
 	public float springStrength = 8f;
 	public GameObject centeredObject;
 	public int index;
-	public List<EventDelegate> onCenter = new List<EventDelegate>();
 
 	public void CenterOn(Transform target)
 	{
@@ -58,7 +51,6 @@ public class UICenterOnChild : MonoBehaviour
 		index = target.GetSiblingIndex() - 2;
 		if (target.parent == transform)
 			transform.localPosition = new Vector3(-target.localPosition.x, transform.localPosition.y, transform.localPosition.z);
-		EventDelegate.Execute(onCenter);
 	}
 
 	public void Recenter()
@@ -84,7 +76,6 @@ public class EventDelegate
 	public MonoBehaviour target;
 	public string methodName;
 	[NonSerialized] public Callback callback;
-	public bool oneShot;
 
 	public delegate void Callback();
 
@@ -102,11 +93,7 @@ public class EventDelegate
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
-		foreach (EventDelegate d in list.ToArray())
-		{
-			d.Execute();
-			if (d.oneShot) list.Remove(d);
-		}
+		foreach (EventDelegate d in list.ToArray()) d.Execute();
 	}
 
 	/// <summary>Adds the callback once; adding the same method again does nothing.</summary>
@@ -123,11 +110,10 @@ public class EventDelegate
 public class UIButton : MonoBehaviour
 {
 	public List<EventDelegate> onClick = new List<EventDelegate>();
-	public bool isEnabled = true;
 
 	void OnClick()
 	{
-		if (isEnabled && enabled) EventDelegate.Execute(onClick);
+		if (enabled) EventDelegate.Execute(onClick);
 	}
 }
 
@@ -148,22 +134,20 @@ public class UIPlayTween : MonoBehaviour
 	}
 }
 
-/// <summary>Moves from `from` to `to` over duration while enabled, then calls onFinished and stops.</summary>
+/// <summary>
+/// Moves from `from` to `to` over duration while enabled, on unscaled time as NGUI's tweens do by
+/// default, then calls onFinished and stops.
+/// </summary>
 public abstract class UITweener : MonoBehaviour
 {
 	public float duration = 1f;
-	public float delay;
-	public bool ignoreTimeScale = true;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	float factor;
 	int direction = 1;
 
-	public float tweenFactor { get { return factor; } }
-
 	void Update()
 	{
-		float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		factor = Mathf.Clamp01(factor + direction * (duration > 0f ? dt / duration : 1f));
+		factor = Mathf.Clamp01(factor + direction * (duration > 0f ? Time.unscaledDeltaTime / duration : 1f));
 		Sample(factor);
 		if ((direction > 0 && factor >= 1f) || (direction < 0 && factor <= 0f))
 		{
@@ -177,8 +161,6 @@ public abstract class UITweener : MonoBehaviour
 		direction = forward ? 1 : -1;
 		enabled = true;
 	}
-	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
 	public void Toggle() { Play(factor <= 0f); }
 
 	public void ResetToBeginning()

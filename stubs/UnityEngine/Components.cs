@@ -79,12 +79,6 @@ namespace UnityEngine
 			return hit.collider != null;
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, maxDistance);
-		}
-
 		static bool Slab(Vector3 o, Vector3 d, Bounds b, out float t)
 		{
 			float tmin = 0f, tmax = float.MaxValue;
@@ -236,16 +230,13 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public Texture mainTexture;
-		public Material() { }
-		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; }
-	}
+			}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		public Material material = new Material();
 		public Vector3 size = Vector3.one;
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(size, transform.lossyScale)); } }
 
 		// Seen when the main camera looks at it: within its view box around the camera.
@@ -267,14 +258,12 @@ namespace UnityEngine
 	public class TrailRenderer : Renderer
 	{
 		public bool autodestruct;
-		public float time = 1f;
 	}
 
 	public class Camera : Behaviour
 	{
 		public static float viewHalfWidth = 12f, viewDepth = 25f;
 		public float orthographicSize = 6f;
-		public bool orthographic = true;
 		public RenderTexture targetTexture;
 
 		public static Camera main
@@ -305,10 +294,6 @@ namespace UnityEngine
 		public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
-		public void SetTrigger(string name) { parameters[name] = true; }
-		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public void Play(string state) { currentState = state; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { stateName = currentState }; }
 	}
 
@@ -321,12 +306,10 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool loop, mute, playOnAwake;
 		public bool isPlaying { get; private set; }
 		public AudioClip lastOneShot;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
 	}
@@ -334,14 +317,12 @@ namespace UnityEngine
 	public class AudioListener : Behaviour
 	{
 		public static bool pause;
-		public static float volume = 1f;
 	}
 
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
-		public int playCount;
-		public void Play() { isPlaying = true; playCount++; }
+		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 	}
 
@@ -350,5 +331,4 @@ namespace UnityEngine
 		public string text = "";
 	}
 
-	public class Light : Behaviour { }
 }

@@ -392,7 +392,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static void DestroyNow(Object obj)
+		static void DestroyNow(Object obj)
 		{
 			if (obj == null) return;
 			GameObject go = obj as GameObject;
@@ -477,7 +477,6 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(source.name);
 			go.tag = source.tag;
-			go.layer = source.layer;
 			go.activeSelfField = source.activeSelfField;
 			map[source] = go;
 			map[source.transform] = go.transform;

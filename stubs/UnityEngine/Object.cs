@@ -17,8 +17,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		public int GetInstanceID() { return instanceID; }
-
 		// A destroyed object compares equal to null, as in Unity.
 		public static bool operator ==(Object a, Object b)
 		{
@@ -54,7 +52,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool dontDestroyOnLoad;
 		[NonSerialized] internal bool isPrefab;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
@@ -64,10 +61,6 @@ namespace UnityEngine
 			t.gameObject = this;
 			components.Add(t);
 			Engine.Register(this);
-		}
-		public GameObject(string name, params Type[] types) : this(name)
-		{
-			foreach (Type type in types) AddComponent(type);
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
@@ -100,12 +93,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-				if (c.GetType().Name == type) return c;
-			return null;
-		}
 		public T[] GetComponents<T>()
 		{
 			List<T> list = new List<T>();
@@ -143,13 +130,11 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value); }
-		public void BroadcastMessage(string methodName) { Engine.SendMessage(this, methodName, null); }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Animator animator { get { return GetComponent<Animator>(); } }
 
 		public static GameObject Find(string name)
 		{
@@ -170,7 +155,6 @@ namespace UnityEngine
 				if (go.tag == tag && go.activeInHierarchy) list.Add(go);
 			return list.ToArray();
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 	}
 
 	public class Component : Object
@@ -209,7 +193,6 @@ namespace UnityEngine
 				Engine.EnabledChanged(this);
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledField && gameObject.activeInHierarchy; } }
 	}
 
 	public class Coroutine : YieldInstruction
@@ -263,7 +246,6 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
 			if (newParent == parentField) return;
@@ -327,7 +309,6 @@ namespace UnityEngine
 			Vector3 s = lossyScale;
 			return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
 		}
-		public void Translate(Vector3 v) { position = position + v; }
 
 		static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 	}

@@ -13,7 +13,6 @@ namespace UnityEngine
 	{
 		public static float time, deltaTime, unscaledDeltaTime, realtimeSinceStartup, timeSinceLevelLoad;
 		public static float timeScale = 1f;
-		public static float fixedDeltaTime = Engine.FrameTime;
 		public static int frameCount;
 
 		internal static void BeginFrame()
@@ -60,7 +59,6 @@ namespace UnityEngine
 			touchFrames.Enqueue(new Touch { position = from, phase = TouchPhase.Began });
 			touchFrames.Enqueue(new Touch { position = to, phase = TouchPhase.Ended });
 		}
-		public static bool Pending { get { return keyFrames.Count > 0 || touchFrames.Count > 0; } }
 
 		internal static void BeginFrame()
 		{
@@ -89,10 +87,8 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKey(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static int touchCount { get { return touch.HasValue ? 1 : 0; } }
 		public static Touch GetTouch(int index) { return touch.Value; }
-		public static bool GetMouseButtonDown(int button) { return touch.HasValue && touch.Value.phase == TouchPhase.Began; }
 	}
 
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
@@ -127,7 +123,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone;
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
@@ -263,7 +258,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Print("[Debug] " + message); }
-		public static void LogWarning(object message) { Engine.Print("[Warning] " + message); }
 		public static void LogError(object message) { Engine.Print("[Error] " + message); }
 		public static void LogException(Exception e) { Engine.Print("[Exception] " + e.GetType().Name + ": " + e.Message + " " + FirstFrame(e)); }
 		static string FirstFrame(Exception e)
@@ -283,12 +277,6 @@ namespace UnityEngine
 	{
 		readonly MemoryStream body = new MemoryStream();
 		public readonly List<string> fields = new List<string>();
-		public void AddField(string fieldName, string value)
-		{
-			fields.Add(fieldName);
-			byte[] b = Encoding.UTF8.GetBytes(fieldName + "=" + value + "\n");
-			body.Write(b, 0, b.Length);
-		}
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName)
 		{
 			fields.Add(fieldName + ":" + fileName);
