@@ -119,7 +119,7 @@ public static class Scenes
 			"mainMenuChipReadyNotification", "mainMenuPrinterNotification", "printerNotification", "mainMenuPrinterNotification",
 			"bgMask", "screenshotBgMask", "screenshotFrame", "polaroidScreenShot", "chipsScore", "chips", "printerChipScore", "chips",
 			"wrapText", "carText", "wrapContent", "carImages", "playerFocus", "FocusImage", "audioBG", "bgMusic",
-			"glitchBSODDeathScreen", "BSOD_BlueScreen", "scoreBoardAudioSource", "chips", "scoreBoard", "ScoreBoard" };
+			"glitchBSODDeathScreen", "BSOD_BlueScreen", "scoreBoard", "ScoreBoard" };
 		for (int i = 0; i < pairs.Length; i += 2) kit.aliases[pairs[i]] = pairs[i + 1];
 		foreach (string name in new[] { "gameStartTapAnimation", "FbShareButton" }) kit.shown.Add(name);
 		string[] inside = {
@@ -383,12 +383,10 @@ public static class Scenes
 
 		GameObject gift = kit.Get("freeGiftPanel");
 		FreeGiftCoins coins = gift.AddComponent<FreeGiftCoins>();
-		coins.freeChips = SceneKit.Children(kit.Get("ChipBundles"), "freeChip", 76, false);
+		coins.freeChips = SceneKit.Children(SceneKit.Obj("ChipBundles", gift.transform), "freeChip", 76, false);
 		foreach (GameObject chip in coins.freeChips) Tweens(chip);
 		coins.coinShadow = SceneKit.Children(gift, "coinShadow", 4, false);
 		coins.coinBundle = SceneKit.Transforms(SceneKit.Children(gift, "coinBundle", 4, true));
-		kit.Get("ChipBundles").transform.SetParent(gift.transform, false);
-		kit.Get("ChipBundles").SetActive(true);
 
 		GameObject popup = kit.Get("achievementPopup");
 		popup.AddComponent<NotificationAnimator>().notificationPopup = popup;
