@@ -14,11 +14,11 @@ public static class Scenes
 		switch (name)
 		{
 		case "MelrinixSplashScene":
-			Camera();
+			MainCamera();
 			SceneKit.Obj("Splash", null).AddComponent<MelrinixSplashSceneScript>();
 			break;
 		case "SplashScene":
-			Camera();
+			MainCamera();
 			GameObject splash = SceneKit.Obj("Splash", null);
 			splash.AddComponent<SplashScript>().loadingPanel = SceneKit.Obj("loadingPanel", null, false);
 			// The splash animation's last frame calls loadNextScene.
@@ -30,7 +30,7 @@ public static class Scenes
 		}
 	}
 
-	static GameObject Camera()
+	static GameObject MainCamera()
 	{
 		GameObject cam = SceneKit.Obj("Main Camera", null, true, "MainCamera");
 		cam.AddComponent<Camera>();
@@ -43,7 +43,7 @@ public static class Scenes
 		Aliases(kit);
 
 		// Camera, with the triggers behind it that shake and then drop the strips it leaves.
-		GameObject cam = Camera();
+		GameObject cam = MainCamera();
 		SceneKit.At(cam, 0, 8.2f, -6);
 		cam.AddComponent<AudioSource>();
 		AudioListener listener = cam.AddComponent<AudioListener>();

@@ -10,8 +10,7 @@ namespace GooglePlayGames.BasicApi
 	public enum SignInStatus
 	{
 		NotAttempted,
-		Success,
-		Failed
+		Success
 	}
 }
 
@@ -19,11 +18,6 @@ namespace GooglePlayGames
 {
 	public class PlayGamesPlatform : ISocialPlatform
 	{
-		/// <summary>
-		/// Set by a test to make sign-in fail.
-		/// </summary>
-		public static bool failSignIn = false;
-
 		private static PlayGamesPlatform instance;
 
 		private PlayGamesLocalUser user = new PlayGamesLocalUser();
@@ -194,7 +188,7 @@ namespace GooglePlayGames
 
 			public void Authenticate(Action<bool> callback)
 			{
-				status = failSignIn ? SignInStatus.Failed : SignInStatus.Success;
+				status = SignInStatus.Success;
 				UnityEngine.Engine.Print("[Play Games] Authenticate: " + status + (authenticated ? " as " + userName : ""));
 				if (callback != null)
 				{

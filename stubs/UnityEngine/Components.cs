@@ -270,7 +270,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				foreach (GameObject go in Engine.SceneObjects())
+				foreach (GameObject go in Engine.AllSceneObjects())
 					if (go.tag == "MainCamera" && go.activeInHierarchy)
 					{
 						Camera c = go.GetComponent<Camera>();

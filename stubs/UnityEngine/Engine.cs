@@ -40,13 +40,12 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go) { objects.Add(go); }
 
-		internal static IEnumerable<GameObject> SceneObjects()
+		/// <summary>The live objects of the scene, shown or hidden; assets are left out.</summary>
+		public static IEnumerable<GameObject> AllSceneObjects()
 		{
 			foreach (GameObject go in objects.ToArray())
 				if (!go.isDestroyed && !go.IsPrefab) yield return go;
 		}
-
-		public static IEnumerable<GameObject> AllSceneObjects() { return SceneObjects(); }
 
 		/// <summary>Marks a hierarchy as an asset: it takes no part in the scene until instantiated.</summary>
 		public static GameObject Prefab(GameObject go)

@@ -138,20 +138,20 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			foreach (GameObject go in Engine.SceneObjects())
+			foreach (GameObject go in Engine.AllSceneObjects())
 				if (go.name == name && go.activeInHierarchy) return go;
 			return null;
 		}
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
-			foreach (GameObject go in Engine.SceneObjects())
+			foreach (GameObject go in Engine.AllSceneObjects())
 				if (go.tag == tag && go.activeInHierarchy) return go;
 			return null;
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in Engine.SceneObjects())
+			foreach (GameObject go in Engine.AllSceneObjects())
 				if (go.tag == tag && go.activeInHierarchy) list.Add(go);
 			return list.ToArray();
 		}

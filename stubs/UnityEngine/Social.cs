@@ -11,7 +11,6 @@ namespace UnityEngine.SocialPlatforms
 		void ReportProgress(string achievementID, double progress, Action<bool> callback);
 		void LoadScores(string leaderboardID, Action<IScore[]> callback);
 		void ShowLeaderboardUI();
-		void ShowAchievementsUI();
 	}
 
 	public interface ILocalUser
@@ -79,11 +78,6 @@ namespace UnityEngine
 		public static void ShowLeaderboardUI()
 		{
 			Active.ShowLeaderboardUI();
-		}
-
-		public static void ShowAchievementsUI()
-		{
-			Active.ShowAchievementsUI();
 		}
 
 		/// <summary>
@@ -159,11 +153,6 @@ namespace UnityEngine
 			public void ShowLeaderboardUI()
 			{
 				UnityEngine.Engine.Print("[Social] ShowLeaderboardUI: no social platform");
-			}
-
-			public void ShowAchievementsUI()
-			{
-				UnityEngine.Engine.Print("[Social] ShowAchievementsUI: no social platform");
 			}
 		}
 	}
