@@ -238,6 +238,17 @@ public class Player
 			foreach (GameObject ai in GameObject.FindGameObjectsWithTag("AI"))
 				if (Math.Abs(ai.transform.position.z - player.transform.position.z) < 2.5f) near.Add(ai.name.Replace("(Clone)", "") + " " + ai.transform.position);
 			if (near.Count > 0) b.AppendLine("traffic: " + string.Join(", ", near));
+			// What stands on the car's row and the two rows ahead of it.
+			List<string> ahead = new List<string>();
+			float row = (float)Math.Round(player.transform.position.z);
+			string[,] kinds = { { "StaticObject", "obstacle" }, { "Water", "water" }, { "FloatingObject", "pod" }, { "StaticWaterObject", "pod" }, { "Chips", "chip" } };
+			for (int k = 0; k < kinds.GetLength(0); k++)
+				foreach (GameObject go in GameObject.FindGameObjectsWithTag(kinds[k, 0]))
+				{
+					Vector3 p = go.transform.position;
+					if (p.z > row - 0.5f && p.z < row + 2.5f && Math.Abs(p.x) <= 5f) ahead.Add(kinds[k, 1] + " " + go.name.Replace("(Clone)", "") + " " + p);
+				}
+			if (ahead.Count > 0) b.AppendLine("ahead: " + string.Join(", ", ahead));
 		}
 		b.Append("moves: " + Global.currentMoves + "  best: " + Global.totalMove + "  chips: " + Global.totalChips + "  sound: " + (Global.isSoundOn ? "on" : "off") + "  music: " + (Global.isMusicOn ? "on" : "off"));
 		return b.ToString();

@@ -23,6 +23,9 @@ public class SceneKit
 	public SceneKit()
 	{
 		uiRoot = new GameObject("UI Root");
+		// As NGUI's UI Root: the screen is two units high, and the UI stands above the track, out of the way of its rays and triggers.
+		uiRoot.transform.position = new Vector3(0f, 10000f, 0f);
+		uiRoot.transform.localScale = Vector3.one * (2f / Screen.height);
 	}
 
 	public static GameObject Obj(string name, Transform parent, bool active = true, string tag = null)

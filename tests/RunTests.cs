@@ -60,6 +60,20 @@ public class RunTests
 	}
 
 	[Fact]
+	public void ATreeStraightAheadOnThePlainTrackRefusesTheMove()
+	{
+		// A run started from car select has a tree on its first row, in the car's lane.
+		using (GameSession g = GameSession.Returning())
+		{
+			g.Do("click CarSelectButton", "wait 1", "click 0", "click carPlayButton", "wait 3");
+			Assert.Contains("obstacle tree_06 (0.0, 0.0, 0.0)", g.Look());
+			string look = Step(g, "tap", 2);
+			Assert.Contains("player: (0.0, 0.2, -1.0)", look);
+			Assert.Contains("moves: 0", look);
+		}
+	}
+
+	[Fact]
 	public void TheCameraFollowsForwardAndMoreStripsLoad()
 	{
 		using (GameSession g = Trained())
