@@ -241,12 +241,13 @@ public class Player
 			// What stands on the car's row and the two rows ahead of it.
 			List<string> ahead = new List<string>();
 			float row = (float)Math.Round(player.transform.position.z);
-			string[,] kinds = { { "StaticObject", "obstacle" }, { "Water", "water" }, { "FloatingObject", "pod" }, { "StaticWaterObject", "pod" }, { "Chips", "chip" } };
-			for (int k = 0; k < kinds.GetLength(0); k++)
-				foreach (GameObject go in GameObject.FindGameObjectsWithTag(kinds[k, 0]))
+			Dictionary<string, string> kinds = new Dictionary<string, string> {
+				{ "StaticObject", "obstacle" }, { "Water", "water" }, { "FloatingObject", "pod" }, { "StaticWaterObject", "pod" }, { "Chips", "chip" } };
+			foreach (KeyValuePair<string, string> kind in kinds)
+				foreach (GameObject go in GameObject.FindGameObjectsWithTag(kind.Key))
 				{
 					Vector3 p = go.transform.position;
-					if (p.z > row - 0.5f && p.z < row + 2.5f && Math.Abs(p.x) <= 5f) ahead.Add(kinds[k, 1] + " " + go.name.Replace("(Clone)", "") + " " + p);
+					if (p.z > row - 0.5f && p.z < row + 2.5f && Math.Abs(p.x) <= 5f) ahead.Add(kind.Value + " " + go.name.Replace("(Clone)", "") + " " + p);
 				}
 			if (ahead.Count > 0) b.AppendLine("ahead: " + string.Join(", ", ahead));
 		}
