@@ -79,8 +79,7 @@ public class AnimationHandler : MonoBehaviour
   // Use this for initialization
   void Start()
   {
-    // Some cars have no Animator, so playerAnim can stay null; Update checks for this, but the
-    // Move and reset methods assume it is set.
+    // Some cars have no Animator, so playerAnim can stay null; every use of it checks for this.
     if (Global.selectedPlayerCar.GetComponent<Animator>() != null)
     {
       playerAnim = Global.selectedPlayerCar.GetComponent<Animator>();
@@ -213,6 +212,11 @@ public class AnimationHandler : MonoBehaviour
 
   private void CheckAnimationState()
   {
+    if (playerAnim == null)
+    {
+      return;
+    }
+
     switch (currentState)
     {
       case Animstate.IDLE:
@@ -288,13 +292,19 @@ public class AnimationHandler : MonoBehaviour
   {
     if (status)
     {
-      playerAnim.enabled = false;
+      if (playerAnim != null)
+      {
+        playerAnim.enabled = false;
+      }
 
       Global.selectedPlayerCar.transform.localScale = new Vector3(0.88f, 0.88f, 0.88f);
     }
     else
     {
-      playerAnim.enabled = true;
+      if (playerAnim != null)
+      {
+        playerAnim.enabled = true;
+      }
 
       Global.selectedPlayerCar.transform.localScale = new Vector3(1f, 1f, 1f);
     }
@@ -386,7 +396,10 @@ public class AnimationHandler : MonoBehaviour
     // Switches on the sinking movement in Update.
     isPlay = true;
 
-    Global.selectedPlayerCar.GetComponent<Animator>().enabled = false;
+    if (Global.selectedPlayerCar.GetComponent<Animator>() != null)
+    {
+      Global.selectedPlayerCar.GetComponent<Animator>().enabled = false;
+    }
 
     switch (Global.playerCarID)
     {
@@ -410,7 +423,10 @@ public class AnimationHandler : MonoBehaviour
     CancelInvokeMethod();
 
     StartCoroutine(captureSscreenShot.CaptureScreenshot());
-    Global.selectedPlayerCar.GetComponent<Animator>().enabled = false;
+    if (Global.selectedPlayerCar.GetComponent<Animator>() != null)
+    {
+      Global.selectedPlayerCar.GetComponent<Animator>().enabled = false;
+    }
 
     switch (Global.playerCarID)
     {
@@ -457,7 +473,10 @@ public class AnimationHandler : MonoBehaviour
       Global.selfiCarDeathHashTagFlag = !Global.selfiCarDeathHashTagFlag;
       selfiCarDeathParticles[1].Play();
     }
-    playerAnim.SetBool("Collision", true);
+    if (playerAnim != null)
+    {
+      playerAnim.SetBool("Collision", true);
+    }
     selfiStand.SetBool("SelfiDeathFlash", true);
   }
 
@@ -489,9 +508,8 @@ public class AnimationHandler : MonoBehaviour
 
   private IEnumerator AnimateBSODScreen()
   {
-    // With ints the upper bound is excluded, so this is always 0 and only the first glitch object
-    // is shown.
-    int randomGlitchID = Random.Range(0, 1);
+    // With ints the upper bound is excluded, so any of the glitch objects can be picked.
+    int randomGlitchID = Random.Range(0, glitchBSOD.Length);
     glitchBSOD[randomGlitchID].SetActive(true);
     yield return new WaitForSeconds(0.5f);
     glitchBSOD[randomGlitchID].SetActive(false);

@@ -46,7 +46,10 @@ public class CameraDeathCollapse : MonoBehaviour
                 try
                 {
                     shakeCollier.enabled = false;
-                    Global.selectedPlayerCar.GetComponent<Animator>().enabled = false;
+                    if (Global.selectedPlayerCar.GetComponent<Animator>() != null)
+                    {
+                        Global.selectedPlayerCar.GetComponent<Animator>().enabled = false;
+                    }
                     // The death type depends on what the car is parented to: no grandparent means
                     // suction, the strip that is collapsing now means camera death, and any other
                     // strip is detached first and then counts as suction death.

@@ -310,7 +310,10 @@ public class GamePlayState : MenuState
 					Global.saveCars();
 					if(Global.selectedPlayerCar!=null)
 					{
-						Global.selectedPlayerCar.GetComponent<Animator>().enabled=true;
+						if(Global.selectedPlayerCar.GetComponent<Animator>()!=null)
+						{
+							Global.selectedPlayerCar.GetComponent<Animator>().enabled=true;
+						}
 						Global.selectedPlayerCar.transform.localScale=new Vector3(1,1,1);
 					}
 					
@@ -318,7 +321,7 @@ public class GamePlayState : MenuState
 			}
 			
 		}
-		else
+		else if(status)
 		{
 			freeGiftNotificationScript.increaseTimeForNotifications();
 			Global.checkFreeGift=false;
@@ -349,7 +352,10 @@ public class GamePlayState : MenuState
 			pauseCountDownContainer.SetActive(false);
 			if(Global.selectedPlayerCar!=null)
 			{
-				Global.selectedPlayerCar.GetComponent<Animator>().enabled=true;
+				if(Global.selectedPlayerCar.GetComponent<Animator>()!=null)
+				{
+					Global.selectedPlayerCar.GetComponent<Animator>().enabled=true;
+				}
 				Global.selectedPlayerCar.transform.localScale=new Vector3(1,1,1);
 			}
 		}

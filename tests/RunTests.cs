@@ -146,6 +146,22 @@ public class RunTests
 			Assert.Contains("state: DeathMenu", g.Look());
 		}
 	}
+
+	[Fact]
+	public void ACarWithoutAnAnimatorStillMovesAndDies()
+	{
+		using (GameSession g = GameSession.Returning())
+		{
+			Object.Destroy(GameSession.Find<Animator>(Global.carName[0]));
+			g.Do("click playButton", "wait 1");
+			Assert.Contains("player: (0.0, 0.2, 1.0)", Step(g, "tap", 2));
+			Assert.Contains("player: (-1.0, 0.2, 1.0)", Step(g, "swipe right"));
+			g.Do("wait 3");
+			for (int i = 0; i < 5; i++) g.Do("swipe up", "wait 0.1");
+			g.Do("wait 2.1");
+			Assert.Contains("state: DeathMenu", g.Look());
+		}
+	}
 }
 
 public class DeathMenuTests
