@@ -205,6 +205,9 @@ public class AnimationEvents : MonoBehaviour
 
 	void Update()
 	{
+		// A clip stands still while its object's Animator is switched off.
+		Animator animator = GetComponent<Animator>();
+		if (animator != null && !animator.enabled) { shownAt += Time.deltaTime; return; }
 		while (next < times.Length && Time.time - shownAt >= times[next]) SendMessage(methods[next++]);
 	}
 }

@@ -120,6 +120,10 @@ public class AudioManager : MonoBehaviour
     {
         try
         {
+            if (!Global.isSoundOn)
+            {
+                return;
+            }
             switch (a)
             {
                 case 3:

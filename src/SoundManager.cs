@@ -18,7 +18,7 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Water volume steps with distance: over 20 off, over 15 0.01, over 13 0.05, over 10 0.1, over
+	/// Water volume steps with distance: over 20 or with sound off, off; over 15 0.01, over 13 0.05, over 10 0.1, over
 	/// 7 0.15, over 4 0.18. Within 4 the previous level is kept. Other objects play only within 5
 	/// units.
 	/// </summary>
@@ -34,7 +34,7 @@ public class SoundManager : MonoBehaviour {
 		{
 			if(player != null)
 			{
-				if(Vector3.Distance(transform.position,player.position) > 20 && Global.isSoundOn)
+				if(Vector3.Distance(transform.position,player.position) > 20 || !Global.isSoundOn)
 				{
 					sound.enabled = false;
 					sound.volume = 0.0f;

@@ -17,7 +17,7 @@ public class disablePolaroidScreenshot : MonoBehaviour {
 	/// </summary>
 	void Update() {
 		if(Input.GetKeyDown(KeyCode.Escape)) {
-			gameObject.SetActive(false);
+			disableScreenshot();
 			bgMask.SetActive(false);
 			shareScript.disableInvokeMethods();
 		}
@@ -71,7 +71,7 @@ public class disablePolaroidScreenshot : MonoBehaviour {
 		screenshotTexture.mainTexture = Global.screenImage;
 		// Fixed card size whatever the capture's resolution.
 		screenshotTexture.SetDimensions( 842, 893);
-		GetComponent<Animator>().enabled = false;
+		GetComponent<Animator>().enabled = true;
 		gameObject.SetActive(true);
 	}
 }

@@ -23,6 +23,8 @@ public class ServicesTests
 			Assert.Equal(0f, sources[32].volume);
 			g.Do("key Escape");
 			Assert.Contains("state: MainMenu", g.Look());
+			g.DieOnTheRoad();
+			Assert.False(SceneKit.Find<AudioManager>().Source.isPlaying);
 			g.Relaunch().ToMenu().Do("click settingsButton");
 			Assert.Equal(-47f, GameSession.Find("soundSwitch").transform.localPosition.x);
 			g.Do("click soundSwitch", "wait 0.5");
@@ -68,7 +70,10 @@ public class ServicesTests
 			g.Do("click DeathShareButton", "wait 0.1");
 			Assert.Contains("polaroidScreenShot", g.Look());
 			Assert.Same(Global.screenImage, GameSession.Find<UITexture>("screenshotTexture").mainTexture);
-			g.Do("wait 2");
+			// The card's flash holds the death menu's buttons until it flies to the corner.
+			g.Do("wait 1");
+			Assert.Contains("does not take taps", g.player.Run("click deathMenuReplayButton"));
+			g.Do("wait 1");
 			Assert.True(Logged("putExtra(EXTRA_TEXT, I just scored 2 in Bring Me Home. My top score is 12."));
 			Assert.True(Logged("new java.io.File(" + g.dir + "/Screenshot.png)"));
 			Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(Path.Combine(g.dir, "Screenshot.png")).Take(4));
@@ -76,6 +81,8 @@ public class ServicesTests
 			Assert.True(Logged("setPackage(com.whatsapp)"));
 			g.Do("click FacebookAppButton", "wait 2.1");
 			Assert.True(Logged("setPackage(com.facebook.katana)"));
+			g.Do("click DeathShareButton", "wait 1", "key Escape");
+			Assert.DoesNotContain("polaroidScreenShot", g.Look());
 			g.Do("click deathMenuReplayButton");
 		}
 	}
