@@ -29,7 +29,11 @@ public class CaptureScreenShot : MonoBehaviour
         // Remove the camera connection.
 
         Camera.main.targetTexture = null;
-        // Each capture replaces the previous texture in currentRT.
+        // Each capture replaces the previous texture in currentRT, which is released.
+        if (currentRT != null)
+        {
+            currentRT.Release();
+        }
         currentRT = rt;
     }
 

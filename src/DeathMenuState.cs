@@ -591,7 +591,7 @@ public class DeathMenuState : MenuState
 		{
 			for(int i=0;i<carSelectScript.car_HUDS[j].childCount;i++)
 			{
-				carSelectScript.car_HUDS[index].GetChild(i).gameObject.SetActive(false);
+				carSelectScript.car_HUDS[j].GetChild(i).gameObject.SetActive(false);
 			}
 		}
 		// The HUD child index is compared with the full car id, not with its position inside the

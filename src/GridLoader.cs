@@ -464,9 +464,9 @@ public class GridLoader : MonoBehaviour {
 							{
 								newObstacle = Instantiate( obstacles[ 14 ] ) as GameObject;
 							}
-							// The chip goes on one of the next one to four spots after i, not on
-							// spot i itself.
-							int pickIndex = Random.Range(1,5);
+							// The chip goes on one of the next one to four spots after i, kept
+							// within this strip's spots, so on the last spot it stays on spot i.
+							int pickIndex = Mathf.Clamp(Random.Range(1,5), 0, length - 1 - i);
 							newObstacle.transform.position = coinPlacement[i+pickIndex].coinPosition;
 							newObstacle.transform.parent = coinPlacement[i+pickIndex].parent;
 							jump =  coinPlacement[i].step + Random.Range(rules.rulesDefinition[rulesArrayCounter].minDensity,(rules.rulesDefinition[rulesArrayCounter].minDensity + 2));
@@ -498,10 +498,10 @@ public class GridLoader : MonoBehaviour {
 					{
 						newObstacle = Instantiate( obstacles[ 14 ] ) as GameObject;
 					}
-					int pickIndex = Random.Range(1,5);
+					int pickIndex = Mathf.Clamp(Random.Range(1,5), 0, length - 1 - i);
 					newObstacle.transform.position = coinPlacement[i+pickIndex].coinPosition;
 					newObstacle.transform.parent = coinPlacement[i+pickIndex].parent;
-					jump =  coinPlacement[i].step + Random.Range(rules.rulesDefinition[rulesArrayCounter].minDensity,rules.rulesDefinition[rulesArrayCounter].minDensity + 2);
+					jump =  coinPlacement[i].step + Random.Range(rules.rulesDefinition[rulesArrayCounter - 1].minDensity,rules.rulesDefinition[rulesArrayCounter - 1].minDensity + 2);
 				}
 			}
 		}

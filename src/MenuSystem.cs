@@ -117,6 +117,7 @@ public class MenuSystem : MonoBehaviour {
 					s.backID = currentState.ID;
 				}
 				currentState = s;
+				currentStateID = s.ID;
 				Global.CurrentSateId = s;
 				currentState.OnEnter();
 				break;

@@ -252,10 +252,10 @@ public class PlayerScript : MonoBehaviour {
 			
 			if(moveFlag)
 			{
-				// Lerp by a factor of the frame time eases toward newPos. Exact equality may take
-				// many frames, and moveFlag stays true until it holds.
+				// Lerp by a factor of the frame time eases toward newPos; moveFlag stays true until
+				// the car is within Vector3's == tolerance of it.
 				transform.position = Vector3.Lerp(transform.position, newPos, movementSmoothness * Time.deltaTime);
-				if(transform.position.Equals(newPos))
+				if(transform.position == newPos)
 				{
 					moveFlag=false;
 				}

@@ -81,9 +81,9 @@ public class scrollableMenu : MonoBehaviour {
 
 										// Each pass keeps (1 - 5 * deltaTime) of yOff. Example:
 										// deltaTime 0.02 turns 10 into 9, and two overlapping
-										// bands give 8.1. At deltaTime 0.2 or more the factor is
-										// zero or negative.
-										yOff -= yOff * 5 * Time.deltaTime;
+										// bands give 8.1. At deltaTime 0.2 or more yOff stops at
+										// zero.
+										yOff -= yOff * Mathf.Clamp01(5 * Time.deltaTime);
 								}
 
 								if (yOff > 0){
@@ -103,7 +103,7 @@ public class scrollableMenu : MonoBehaviour {
 												parallaxObject[7].transform.localPosition = new Vector3 (parallaxObject[7].transform.localPosition.x - yOff * 7 * Time.deltaTime, parallaxObject[7].transform.localPosition.y, parallaxObject[7].transform.localPosition.z);
 										}
 
-										yOff -= yOff * 5 * Time.deltaTime;
+										yOff -= yOff * Mathf.Clamp01(5 * Time.deltaTime);
 								}
 						}
 				}
@@ -114,13 +114,13 @@ public class scrollableMenu : MonoBehaviour {
 									if (parallaxObject[1].transform.localPosition.x > parallaxObject[1].Min){
 										parallaxObject[1].transform.localPosition = new Vector3 (parallaxObject[1].transform.localPosition.x + yOff * 150 * Time.deltaTime, parallaxObject[1].transform.localPosition.y, parallaxObject[1].transform.localPosition.z);
 									}
-									yOff -= yOff * 5 * Time.deltaTime;
+									yOff -= yOff * Mathf.Clamp01(5 * Time.deltaTime);
 							}	
 							if (yOff > 0){
 									if (parallaxObject[1].transform.localPosition.x < parallaxObject[1].Max){
 										parallaxObject[1].transform.localPosition = new Vector3 (parallaxObject[1].transform.localPosition.x + yOff * 150 * Time.deltaTime, parallaxObject[1].transform.localPosition.y, parallaxObject[1].transform.localPosition.z);
 									}
-									yOff -= yOff * 5 * Time.deltaTime;
+									yOff -= yOff * Mathf.Clamp01(5 * Time.deltaTime);
 							}
 					}	
 			}
@@ -136,7 +136,7 @@ public class scrollableMenu : MonoBehaviour {
 											parallaxObject[8].transform.localPosition = new Vector3 (parallaxObject[8].transform.localPosition.x + yOff * 10 * Time.deltaTime, parallaxObject[8].transform.localPosition.y, parallaxObject[8].transform.localPosition.z);
 									}
 
-									yOff -= yOff * 5 * Time.deltaTime;
+									yOff -= yOff * Mathf.Clamp01(5 * Time.deltaTime);
 							}	
 							if (yOff > 0){
 									if (parallaxObject[2].transform.localPosition.x < parallaxObject[2].Max){
@@ -147,7 +147,7 @@ public class scrollableMenu : MonoBehaviour {
 											parallaxObject[8].transform.localPosition = new Vector3 (parallaxObject[8].transform.localPosition.x + yOff * 10 * Time.deltaTime, parallaxObject[8].transform.localPosition.y, parallaxObject[8].transform.localPosition.z);
 									}
 
-									yOff -= yOff * 5 * Time.deltaTime;
+									yOff -= yOff * Mathf.Clamp01(5 * Time.deltaTime);
 							}
 					}	
 			}
@@ -161,7 +161,7 @@ public class scrollableMenu : MonoBehaviour {
 											parallaxObject[3].transform.localPosition = new Vector3 (parallaxObject[3].transform.localPosition.x - yOff * 100 * Time.deltaTime, parallaxObject[3].transform.localPosition.y, parallaxObject[3].transform.localPosition.z);
 									}
 
-									yOff -= yOff * 5 * Time.deltaTime;
+									yOff -= yOff * Mathf.Clamp01(5 * Time.deltaTime);
 							}	
 							if (yOff > 0){
 								if (parallaxObject[3].transform.localPosition.x > parallaxObject[3].Min){
@@ -170,7 +170,7 @@ public class scrollableMenu : MonoBehaviour {
 										parallaxObject[3].transform.localPosition = new Vector3(parallaxObject[3].Min,parallaxObject[3].transform.localPosition.y,parallaxObject[3].transform.localPosition.z);
 								}
 
-								yOff -= yOff * 5 * Time.deltaTime;
+								yOff -= yOff * Mathf.Clamp01(5 * Time.deltaTime);
 							}
 					}	
 			}
@@ -182,13 +182,13 @@ public class scrollableMenu : MonoBehaviour {
 											parallaxObject[4].transform.localPosition = new Vector3 (parallaxObject[4].transform.localPosition.x + yOff * 100 * Time.deltaTime, parallaxObject[4].transform.localPosition.y, parallaxObject[4].transform.localPosition.z);
 									}
 
-									yOff -= yOff * 5 * Time.deltaTime;
+									yOff -= yOff * Mathf.Clamp01(5 * Time.deltaTime);
 							}	
 							if (yOff > 0){
 									if (parallaxObject[4].transform.localPosition.x < parallaxObject[4].Max){
 											parallaxObject[4].transform.localPosition = new Vector3 (parallaxObject[4].transform.localPosition.x + yOff * 100 * Time.deltaTime, parallaxObject[4].transform.localPosition.y, parallaxObject[4].transform.localPosition.z);
 									}
-									yOff -= yOff * 5 * Time.deltaTime;
+									yOff -= yOff * Mathf.Clamp01(5 * Time.deltaTime);
 								}
 						}	
 				}
@@ -201,14 +201,14 @@ public class scrollableMenu : MonoBehaviour {
 											parallaxObject[9].transform.localPosition = new Vector3 (parallaxObject[9].transform.localPosition.x + yOff * 7 * Time.deltaTime, parallaxObject[9].transform.localPosition.y, parallaxObject[9].transform.localPosition.z);
 									}
 
-									yOff -= yOff * 5 * Time.deltaTime;
+									yOff -= yOff * Mathf.Clamp01(5 * Time.deltaTime);
 							}	
 							if (yOff > 0){
 									if (parallaxObject[9].transform.localPosition.x < parallaxObject[9].Max){
 											parallaxObject[9].transform.localPosition = new Vector3 (parallaxObject[9].transform.localPosition.x + yOff * 7 * Time.deltaTime, parallaxObject[9].transform.localPosition.y, parallaxObject[9].transform.localPosition.z);
 									}
 
-									yOff -= yOff * 5 * Time.deltaTime;
+									yOff -= yOff * Mathf.Clamp01(5 * Time.deltaTime);
 							}
 					}
 			}

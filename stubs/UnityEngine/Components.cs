@@ -224,6 +224,7 @@ namespace UnityEngine
 	{
 		public static RenderTexture active;
 		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+		public void Release() { }
 	}
 
 	public class Material : Object
