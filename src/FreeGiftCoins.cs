@@ -29,6 +29,7 @@ public class FreeGiftCoins : MonoBehaviour {
 
 	private string nudgeType = "Short";
 	private string notificationID = string.Empty; 
+	private bool isChipsAdded;						//Set once a claim has added the chips, so Escape during the animation does not add them again
 
 
 	void Start(){
@@ -91,6 +92,7 @@ public class FreeGiftCoins : MonoBehaviour {
 		freeChipsLabel.text = numberOfFreeChips.ToString()+ " Chips";			//Set xx Free Chips dynamically
 		chipsScore.text = Global.totalChips.ToString();							//Set current chips.
 		giftLabel.text = "Here is your free gift!";								// Gift notification text
+		isChipsAdded = false;
 	}
 
 	public void OnClaimButtonClick(){												// Claim button is clivkes, triggers when tap on claim occurs.
@@ -104,12 +106,14 @@ public class FreeGiftCoins : MonoBehaviour {
 	/// </summary>
 	IEnumerator ShowChipsAnimation(){												// Tween number of chips to a location (In this, it's the score board)
 		// The counter starts at 1 so the visible score rises once per chip after the first, ending
-		// one short of the shown chips; the full amount is added in one step after the loop.
+		// one short of the shown chips; the label shows the full amount in one step after the loop.
 		chipCounter = 1;															// Keep track of chip number to stop at 75 if greater than 75, to count current chips without issues.
-		// Local copies are counted up for display only, and Global.totalChips stays unchanged
-		// until the loop ends.
+		// Local copies are counted up for display only. Global.totalChips takes the whole gift here,
+		// before the animation, so closing the panel or the app during it keeps the gift.
 		int totalChip = Global.totalChips;
 		int saveChips = Global.savedChips;											// To count how many chips were shown while exit possible while chips claiming is there.
+		Global.totalChips += numberOfFreeChips;										//Add all free chips, also those greater than 75
+		isChipsAdded = true;
 		int lastChipToShow;
 		// With 120 free chips, lastChipToShow is 75, so 76 chips fly and the remaining 44 only
 		// appear in the final total.
@@ -145,8 +149,8 @@ public class FreeGiftCoins : MonoBehaviour {
 
 			scoreBoardAudioSource.PlayOneShot(printerChipCollect);			//Printer sound start
 			
-			// Each chip takes 0.15 s in all, so 76 chips take about 11.4 s before the balance is
-			// committed.
+			// Each chip takes 0.15 s in all, so 76 chips take about 11.4 s before the score board
+			// shows the full balance.
 			yield return new WaitForSeconds (0.05f);								//Setting waitforseconds to start next chips delay (Chips will fire with the specified delay)
 
 			freeChips [i].SetActive (false);											//Remove chip from position within the free chip panel. 
@@ -160,10 +164,6 @@ public class FreeGiftCoins : MonoBehaviour {
 			}
 		}
 
-		// The reward is committed only once the coroutine ends; if the object is disabled or
-		// destroyed mid-animation, this line is never reached.
-		Global.totalChips += numberOfFreeChips;										//Add all free chips if greater than 75 here and set score board
-		
 		chipsScore.text = Global.totalChips.ToString();
 		
 		freeChipsPanel.SetActive (false);											//Close free chip panel
@@ -239,12 +239,14 @@ public class FreeGiftCoins : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// This adds the reward right away without the animation, in the same order as the end of
-	/// ShowChipsAnimation.
+	/// This adds the reward right away without the animation, unless a claim already added it and
+	/// Escape only cuts its animation short.
 	/// </summary>
 	public void AddChips(){
 		freeChipsPanel.SetActive (false);
-		Global.totalChips += numberOfFreeChips;
+		if (!isChipsAdded) {
+			Global.totalChips += numberOfFreeChips;
+		}
 		chipsScore.text = Global.totalChips.ToString();
 		achievement.CheckTotalChipsAchievementComplete ();
 	}

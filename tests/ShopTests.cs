@@ -199,6 +199,23 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void AGiftClaimedIsKeptWhenTheGameClosesDuringItsAnimation()
+	{
+		using (GameSession g = GameSession.Returning(() => { Away(60 * 24 + 5); PlayerPrefs.SetInt("numberOfFreeGifts", 2); }))
+		{
+			g.Do("click claimButton", "wait 2");
+			g.Relaunch().ToMenu();
+			Assert.Equal(50, Global.totalChips);
+			Assert.DoesNotContain("freeGiftPanel", g.Look());
+		}
+		using (GameSession g = GameSession.Returning(() => { Away(60 * 24 + 5); PlayerPrefs.SetInt("numberOfFreeGifts", 2); }))
+		{
+			g.Do("click claimButton", "wait 2", "key Escape");
+			Assert.Equal(50, Global.totalChips);
+		}
+	}
+
+	[Fact]
 	public void LeavingTheGameSchedulesTheFiveNotifications()
 	{
 		using (GameSession g = GameSession.Returning())
