@@ -176,9 +176,8 @@ public class FreeGiftNotification : MonoBehaviour {
 	/// again.
 	/// </summary>
 	public void increaseTimeForNotifications(){									// Set all notifications again with the same delay.
-		// 24 × 60 × 60 × 1000 = 86,400,000, in milliseconds, while setNotifications passes seconds
-		// to the same call.
-		int notificationTime = 24 * 60 * 60 * 1000;
+		// 24 × 60 × 60 = 86,400 seconds, the unit setNotifications passes to the same call.
+		int notificationTime = 24 * 60 * 60;
 
 		nativeObj.CallStatic ("startAlarm", "Free chips are ready!", "Tap to claim your chips", giftText [randomTextIndex], notificationTime, 10, activity);
 		nativeObj.CallStatic ("startAlarm", "Free chips are ready!", "Tap to claim your chips", "Don’t like your hovercraft? Get another one. Here’s 50 free chips!", notificationTime, 11, activity);

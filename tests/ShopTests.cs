@@ -221,9 +221,10 @@ public class ShopTests
 		using (GameSession g = GameSession.Returning())
 		{
 			g.Do("focus off", "focus on");
-			Assert.Equal(5, Engine.log.Count(l => l.Contains("startAlarm(Free chips are ready!") && l.Contains("86400000")));
+			Assert.Equal(5, Engine.log.Count(l => l.Contains("startAlarm(Free chips are ready!") && l.Contains(", 86400, ")));
+			int before = Engine.log.Count;
 			g.Do("quit");
-			Assert.Equal(new[] { 10, 11, 12, 13, 14 }, Engine.log.Where(l => l.Contains("startAlarm(Free chips are ready!") && !l.Contains("86400000")).Select(l => int.Parse(l.Split(',').Reverse().Skip(1).First().Trim())).Distinct());
+			Assert.Equal(new[] { 10, 11, 12, 13, 14 }, Engine.log.Skip(before).Where(l => l.Contains("startAlarm(Free chips are ready!")).Select(l => int.Parse(l.Split(',').Reverse().Skip(1).First().Trim())).Distinct());
 			Assert.True(Global.checkFreeGift);
 		}
 	}
