@@ -659,8 +659,8 @@ public class Gacha : MonoBehaviour {
     }
 
     /// <summary>
-    /// Writes Global.awesomenessMeter for the chosen index. Indices above 19 hit default and leave
-    /// the previous value in place.
+    /// Writes Global.awesomenessMeter for the chosen index, for every index in the tier arrays.
+    /// Indices above 22 hit default and leave the previous value in place.
     /// </summary>
     private void GetRating(int index)
     {
@@ -724,6 +724,15 @@ public class Gacha : MonoBehaviour {
                 Global.awesomenessMeter = 2;
                 break;
             case 19:
+                Global.awesomenessMeter = 2;
+                break;
+            case 20:
+                Global.awesomenessMeter = 2;
+                break;
+            case 21:
+                Global.awesomenessMeter = 2;
+                break;
+            case 22:
                 Global.awesomenessMeter = 2;
                 break;
             default:

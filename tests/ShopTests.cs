@@ -122,6 +122,17 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void APrizeFromTheLastCarsGetsItsOwnRating()
+	{
+		using (GameSession g = GameSession.WithPrefs(() => { PlayerPrefsX.SetBool("isTutorial", true); PlayerPrefsX.SetBool("isFirstTime", false); }, 10).ToMenu())
+		{
+			g.Do("click CarSelectButton", "wait 0.2", "drag Grid 720 0", "wait 0.2", "drag lever 0 -100", "wait 6");
+			Assert.Equal(21, Global.playerCarID);
+			Assert.Contains(Global.flurryEventList, e => e.StartsWith(EventName.Gatcha_Reward_Car_Unlock + ",Tank_Bang,") && e.Split(',')[4] == "2");
+		}
+	}
+
+	[Fact]
 	public void TheTierOddsFollowTheSpinCount()
 	{
 		using (GameSession g = GameSession.Returning())
