@@ -63,6 +63,7 @@ public class VungleAdCall : MonoBehaviour
 		videoCompleteText.SetActive(false);
 		congratsText.SetActive(false);
 		videoPopUp.SetActive(false);
+		rewardChipCounter = 0;
 		videoWatchedSuccessfully = true;
 	}
 

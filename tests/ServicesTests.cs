@@ -262,6 +262,17 @@ public class ServicesTests
 	}
 
 	[Fact]
+	public void ASecondVungleVideoPaysItsChipsToo()
+	{
+		using (GameSession g = GameSession.Returning())
+		{
+			g.Do("call VungleAdCall displayAd", "call VungleAdCall OnClickOkButton", "wait 1.5");
+			g.Do("call VungleAdCall displayAd", "call VungleAdCall OnClickOkButton", "wait 1.5");
+			Assert.Equal(10, Global.totalChips);
+		}
+	}
+
+	[Fact]
 	public void QueuedEventsAreSentOnGameOverPauseAndTheExitPrompt()
 	{
 		using (GameSession g = GameSession.Returning())
