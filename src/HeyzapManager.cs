@@ -81,6 +81,7 @@ public class HeyzapManager : MonoBehaviour {
 		videoCompleteText.SetActive(false);
 		congratsText.SetActive(false);
 		videoPopUp.SetActive(false);
+		rewardChipCounter = 0;
 		videoWatchedSuccessfully = true;
 		Global.inGameChips = 5;
 		Global.flurryEventList.Add (EventName.Get_GC_Chip_VidAd_Complete + "," +
