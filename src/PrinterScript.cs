@@ -187,8 +187,8 @@ public class PrinterScript : MonoBehaviour {
 			Global.timer = (hours *3600) + (minutes *60) + (seconds);
 		}
 		// Within the last 5 seconds this runs every frame, rescheduling the alarm with a 24-hour
-		// interval.
-		if(timeDifference.Days<=0 && timeDifference.Hours<=0 && timeDifference.Minutes<=0 && timeDifference.Seconds<=5)
+		// interval; once the print is done the cancelled alarm stays cancelled.
+		if(!isTimeComplete && timeDifference.Days<=0 && timeDifference.Hours<=0 && timeDifference.Minutes<=0 && timeDifference.Seconds<=5)
 		{
 			Global.notificationID = 0;
 			int interval = 1000 * 60 * 60 * 24 ; // 24 hour
@@ -401,7 +401,7 @@ public class PrinterScript : MonoBehaviour {
 		DestroyChips();
 	}
 
-	private void OnAppliactionFocus(bool isFocus)
+	private void OnApplicationFocus(bool isFocus)
 	{
 		// A pause or focus change during the claim animation credits the chips here. savedChips is
 		// then 0, so the later credit adds nothing.
