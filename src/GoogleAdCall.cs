@@ -40,14 +40,18 @@ public class GoogleAdCall : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Each call replaces the interstitial field with a new ad that has to load again before
-	/// ShowInterstitial can display it.
+	/// Each call destroys the previous ad and replaces the interstitial field with a new ad that has
+	/// to load again before ShowInterstitial can display it.
 	/// </summary>
 	public void RequestInterstitial()
     {
 			
 			string unitId = "ca-app-pub-0000000000000000/0000000000";
 
+			if (interstitial != null)
+			{
+				interstitial.Destroy();
+			}
             // Create an interstitial.
 			interstitial = new InterstitialAd(unitId);
 

@@ -133,6 +133,11 @@ namespace GoogleMobileAds.Api
 			return client.IsLoaded();
 		}
 
+		public void Destroy()
+		{
+			client.DestroyInterstitial();
+		}
+
 		/// <summary>
 		/// A loaded ad is opened, closed and used up; with none loaded nothing is shown.
 		/// </summary>
