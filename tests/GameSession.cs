@@ -38,14 +38,14 @@ public sealed class GameSession : IDisposable
 	}
 
 	/// <summary>A device that has launched before and finished the tutorial, at its main menu.</summary>
-	public static GameSession Returning(Action more = null, bool offline = false)
+	public static GameSession Returning(Action more = null, bool offline = false, int seed = 1)
 	{
 		GameSession g = WithPrefs(() =>
 		{
 			PlayerPrefsX.SetBool("isTutorial", true);
 			PlayerPrefsX.SetBool("isFirstTime", false);
 			if (more != null) more();
-		});
+		}, seed);
 		if (offline) g.Do("net off");
 		return g.ToMenu();
 	}

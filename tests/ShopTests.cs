@@ -124,7 +124,7 @@ public class ShopTests
 	[Fact]
 	public void APrizeFromTheLastCarsGetsItsOwnRating()
 	{
-		using (GameSession g = GameSession.WithPrefs(() => { PlayerPrefsX.SetBool("isTutorial", true); PlayerPrefsX.SetBool("isFirstTime", false); }, 10).ToMenu())
+		using (GameSession g = GameSession.Returning(seed: 10))
 		{
 			g.Do("click CarSelectButton", "wait 0.2", "drag Grid 720 0", "wait 0.2", "drag lever 0 -100", "wait 6");
 			Assert.Equal(21, Global.playerCarID);
